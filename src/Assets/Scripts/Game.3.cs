@@ -21,7 +21,6 @@ public partial class Game : MonoBehaviour
         
         SecurityPlayerPrefs.SetString("Records", buffer);
 
-        SecurityPlayerPrefs.SetInt("TotalPlayCount", SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) + 1);
         SecurityPlayerPrefs.SetInt("TotalWinCount", SecurityPlayerPrefs.GetInt("TotalWinCount", 0) + 1);
 
         SecurityPlayerPrefs.SetInt("BestMove", Mathf.Min(SecurityPlayerPrefs.GetInt("BestMove", int.MaxValue), _move));

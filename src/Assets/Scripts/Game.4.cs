@@ -235,6 +235,11 @@ public partial class Game : MonoBehaviour {
         }
     }
 
+    private string Language()
+    {
+        return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+    }
+
     private IEnumerator WWWBannerImage(string imageUrl)
     {
         WWW www = new WWW(imageUrl.Replace("http:", "https:"));
