@@ -91,7 +91,11 @@ public class Player
 				Console.Write(Show());
 				return;
 			case "wait":
-				RunFor(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+				float seconds;
+				if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+					RunFor(seconds);
+				else
+					Console.WriteLine("usage: wait SECONDS");
 				return;
 			case "tap":
 				Tap(rest);

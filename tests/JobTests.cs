@@ -314,10 +314,10 @@ public class JobTests
 				context.Response.Close();
 			}
 		});
+		string folder = Play.NewFolder();
 		Environment.SetEnvironmentVariable("FREECELL_WWW_SERVER", "http://127.0.0.1:" + port);
 		try
 		{
-			string folder = Play.NewFolder();
 			Player.Boot(folder);
 			Assert.Empty(asked);
 
@@ -336,7 +336,7 @@ public class JobTests
 		}
 		finally
 		{
-			Environment.SetEnvironmentVariable("FREECELL_WWW_SERVER", null);
+			Environment.SetEnvironmentVariable("FREECELL_WWW_SERVER", Play.NO_SERVER);
 		}
 	}
 

@@ -9,6 +9,14 @@ using UnityEngine;
 // Drives the game through the player, as a person at the keyboard would.
 static class Play
 {
+	// Where the game's WWW requests go in the tests: a port on this machine where nothing listens.
+	public const string NO_SERVER = "http://127.0.0.1:1";
+
+	static Play()
+	{
+		Environment.SetEnvironmentVariable("FREECELL_WWW_SERVER", NO_SERVER);
+	}
+
 	public static string NewFolder()
 	{
 		return Directory.CreateTempSubdirectory("freecell-").FullName;

@@ -28,6 +28,13 @@ public class RuleTests
 		}
 		Assert.Contains("#1\n", player.Do("show"));
 		Assert.Equal("JD KD 2S 4C 3S 6D 6S", player.Pile("t1"));
+
+		player.Do("tap X");
+		player.Do("tap btn_03");
+		player.Do("tap NUMBERED GAME");
+		player.Do("type 1000000");
+		player.Do("tap START");
+		Assert.Contains("#1,000,000\n", player.Do("show"));
 	}
 
 	[Fact]

@@ -267,7 +267,7 @@ public partial class Game : MonoBehaviour
 					_number = UnityEngine.Random.Range(0, 1000000) + 1;
 				}
 			} else {
-				_number = mode % 1000000;
+				_number = (mode - 1) % 1000000 + 1;
 			}
 			__number.text = "#" + _number.ToString("N0");
 			if (_number > 0) {

@@ -101,7 +101,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Scene.Objects().FirstOrDefault(o => o.name == name);
+			return Scene.Objects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 		}
 
 		private void Attach(Component component)
