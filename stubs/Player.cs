@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -157,13 +158,21 @@ public class Player
 	private void Settle()
 	{
 		for (float time = 0f; time < 30f && (time < 0.5f || game.Moving || Active<Card>().Any(c => c.Moving())); time += FRAME)
-			Scene.Frame(FRAME);
+			Frame();
 	}
 
 	private void RunFor(float seconds)
 	{
 		for (int frame = 0; frame < Math.Round(seconds / FRAME); frame++)
-			Scene.Frame(FRAME);
+			Frame();
+	}
+
+	// Frames run at once, but keep pace with the clock while a download is on, as on a device.
+	private static void Frame()
+	{
+		Scene.Frame(FRAME);
+		if (Scene.Downloading)
+			Thread.Sleep(TimeSpan.FromSeconds(FRAME));
 	}
 
 	private static Vector2 ScreenPoint(Vector3 world)
@@ -200,20 +209,20 @@ public class Player
 		return pile.Type == Stack.StackType.FreeCell ? "c" + -pile.Index : pile.Type == Stack.StackType.Foundation ? "f" + (pile.Index + 1) : "t" + (pile.Index - 3);
 	}
 
-	// A control's label: the text inside it, else a text beside it on the same row, else its art's path after Images/, else its name.
+	// A control's label: the text inside it, else a text beside it on the same row, else its art's path after Images/,
+	// else its name. A button with art of its own goes by its art, not by a title that happens to share its row.
 	private static string Label(Component control)
 	{
 		Text inside = control.gameObject.transform.children.SelectMany(Descendants).Select(t => t.GetComponent<Text>()).FirstOrDefault(t => t != null && t.text.Length > 0);
 		if (inside != null)
 			return inside.text;
+		Image image = control.GetComponent<Image>();
+		string art = image != null && image.sprite != null && image.sprite.name != null && image.sprite.name.StartsWith("Images/") ? image.sprite.name.Substring("Images/".Length) : null;
 		Transform self = control.transform;
 		Text beside = self.Siblings().Where(t => t != self && t.localPosition.y == self.localPosition.y).Select(t => t.GetComponent<Text>()).FirstOrDefault(t => t != null && t.text.Length > 0);
-		if (beside != null)
+		if (beside != null && (art == null || control is Toggle))
 			return beside.text;
-		Image image = control.GetComponent<Image>();
-		if (image != null && image.sprite != null && image.sprite.name != null && image.sprite.name.StartsWith("Images/"))
-			return image.sprite.name.Substring("Images/".Length);
-		return control.gameObject.name == "New Game Object" ? null : control.gameObject.name;
+		return art ?? (control.gameObject.name == "New Game Object" ? null : control.gameObject.name);
 	}
 
 	private static IEnumerable<Transform> Descendants(Transform node)

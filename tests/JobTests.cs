@@ -223,6 +223,8 @@ public class JobTests
 		player.Do("tap btn_02");
 		player.Do("tap Cards/3/1_1");
 		player.Do("tap Backgrounds/thumb_05");
+		player.Do("tap bt_close");
+		Assert.DoesNotContain("THEME", player.Do("show"));
 
 		Player.Boot(folder);
 		Assert.Equal(3, Play.Field<int>("_theme_face"));

@@ -12,14 +12,19 @@ static class Play
 	// Where the game's WWW requests go in the tests: a port on this machine where nothing listens.
 	public const string NO_SERVER = "http://127.0.0.1:1";
 
+	private static readonly List<string> folders = new List<string>();
+
 	static Play()
 	{
 		Environment.SetEnvironmentVariable("FREECELL_WWW_SERVER", NO_SERVER);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => folders.ForEach(folder => Directory.Delete(folder, true));
 	}
 
 	public static string NewFolder()
 	{
-		return Directory.CreateTempSubdirectory("freecell-").FullName;
+		string folder = Directory.CreateTempSubdirectory("freecell-").FullName;
+		folders.Add(folder);
+		return folder;
 	}
 
 	public static Player Deal(int number, string folder = null)

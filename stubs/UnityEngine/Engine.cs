@@ -221,6 +221,11 @@ namespace UnityEngine
 			}
 		}
 
+		internal bool Downloading
+		{
+			get { return routine.Current is WWW www && !www.isDone; }
+		}
+
 		// Runs to the next yield; false once the routine has ended.
 		internal bool Step()
 		{
@@ -332,6 +337,11 @@ namespace UnityEngine
 		internal static readonly List<(Object target, float due)> destroys = new List<(Object, float)>();
 		internal static float now;
 		internal static int frame;
+
+		internal static bool Downloading
+		{
+			get { return coroutines.Any(c => c.Downloading); }
+		}
 
 		internal static void Reset()
 		{
