@@ -97,7 +97,7 @@ namespace UnityEngine
 	{
 		private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
-		private static string File
+		private static string Store
 		{
 			get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); }
 		}
@@ -105,8 +105,8 @@ namespace UnityEngine
 		internal static void Load()
 		{
 			values.Clear();
-			if (System.IO.File.Exists(File))
-				foreach (string line in System.IO.File.ReadAllLines(File))
+			if (File.Exists(Store))
+				foreach (string line in File.ReadAllLines(Store))
 				{
 					int split = line.IndexOf('=');
 					if (split > 0)
@@ -134,7 +134,7 @@ namespace UnityEngine
 
 		private static void Save()
 		{
-			System.IO.File.WriteAllLines(File, values.Select(pair => pair.Key + "=" + pair.Value));
+			File.WriteAllLines(Store, values.Select(pair => pair.Key + "=" + pair.Value));
 		}
 	}
 
