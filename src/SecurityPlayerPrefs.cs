@@ -28,9 +28,13 @@ public static class SecurityPlayerPrefs
 
 	public static string GetString(string key, string defaultValue)
 	{
+		string value = PlayerPrefs.GetString(Hash(key), null);
+
+		if (value == null) return defaultValue;
+
 		try
 		{
-			byte[] stored = Convert.FromBase64String(PlayerPrefs.GetString(Hash(key), string.Empty));
+			byte[] stored = Convert.FromBase64String(value);
 
 			using (Aes aes = Aes.Create())
 			{
