@@ -366,13 +366,15 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 		_target = _start + this.transform.parent.localPosition;
 		_target_stack = null;
 		
+		float nearest = 100.0f;
 		for (int i = 0; i < _dropable_position.Count; ++i)
 		{
-			if (Vector3.Distance(transform.localPosition + this.transform.parent.localPosition, _dropable_position[i]) < 100.0f)
+			float distance = Vector3.Distance(transform.localPosition + this.transform.parent.localPosition, _dropable_position[i]);
+			if (distance < nearest)
 			{
+				nearest = distance;
 				_target = _dropable_position[i];
 				_target_stack = _dropable_stack[i];
-				break;
 			}
 		}
 		

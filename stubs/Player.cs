@@ -210,7 +210,8 @@ public class Player
 	}
 
 	// A control's label: the text inside it, else a text beside it on the same row, else its art's path after Images/,
-	// else its name. A button with art of its own goes by its art, not by a title that happens to share its row.
+	// else its name; a button with none of these, the dimmed overlay behind a view, is "outside".
+	// A button with art of its own goes by its art, not by a title that happens to share its row.
 	private static string Label(Component control)
 	{
 		Text inside = control.gameObject.transform.children.SelectMany(Descendants).Select(t => t.GetComponent<Text>()).FirstOrDefault(t => t != null && t.text.Length > 0);
@@ -222,7 +223,7 @@ public class Player
 		Text beside = self.Siblings().Where(t => t != self && t.localPosition.y == self.localPosition.y).Select(t => t.GetComponent<Text>()).FirstOrDefault(t => t != null && t.text.Length > 0);
 		if (beside != null && (art == null || control is Toggle))
 			return beside.text;
-		return art ?? (control.gameObject.name == "New Game Object" ? null : control.gameObject.name);
+		return art ?? (control.gameObject.name != "New Game Object" ? control.gameObject.name : control is Button ? "outside" : null);
 	}
 
 	private static IEnumerable<Transform> Descendants(Transform node)

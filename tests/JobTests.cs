@@ -291,6 +291,8 @@ public class JobTests
 		Assert.Contains("OpenURL market://details?id=com.mileto.solitaire", player.Do("tap solitaire"));
 		Assert.Contains("OpenURL market://details?id=com.mileto.spider", player.Do("tap spider"));
 		Assert.Contains("OpenURL market://details?id=com.mileto.pyramid", player.Do("tap pyramid"));
+		player.Do("tap outside");
+		Assert.DoesNotContain("[RANDOM GAME]", player.Do("show"));
 	}
 
 	[Fact]

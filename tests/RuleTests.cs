@@ -73,6 +73,18 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void Moves_LandOnTheNearestLegalPile()
+	{
+		string folder = Play.NewFolder();
+		Play.Save(folder, new Dictionary<int, string> { { -1, "QC" }, { 4, "QD KD" }, { 5, "QH KH" }, { 6, "JC KC" } });
+		Player player = Player.Boot(folder);
+
+		player.Do("drag QC t2");
+		Assert.Equal("QH KH QC", player.Pile("t2"));
+		Assert.Equal("QD KD", player.Pile("t1"));
+	}
+
+	[Fact]
 	public void Runs_AreLimitedByEmptyCellsAndColumns()
 	{
 		string folder = Play.NewFolder();
