@@ -314,7 +314,10 @@ public class JobTests
 				HttpListenerContext context = server.GetContext();
 				asked.Add(context.Request.Url.PathAndQuery);
 				byte[] answer = context.Request.Url.AbsolutePath == "/banner.png" ? png : System.Text.Encoding.UTF8.GetBytes("http://img.example/banner.png|http://link.example/freecell");
-				context.Response.OutputStream.Write(answer);
+				if (asked.Count == 2)
+					context.Response.StatusCode = 503;
+				else
+					context.Response.OutputStream.Write(answer);
 				context.Response.Close();
 			}
 		});
@@ -326,6 +329,13 @@ public class JobTests
 			Assert.Empty(asked);
 
 			Player player = Player.Boot(folder);
+			for (DateTime until = DateTime.Now.AddSeconds(10); DateTime.Now < until && asked.Count < 2;)
+				player.Do("wait 0.1");
+			player.Do("wait 1");
+			Assert.DoesNotContain("[Banner]", player.Do("show"));
+			Assert.False(File.Exists(Path.Combine(folder, "cache", "banner.png")));
+
+			player = Player.Boot(folder);
 			WaitFor(player, "[Banner]");
 			Assert.StartsWith("/cross/?title=mileto.freecell&platform=android&lang=", asked[0]);
 			Assert.Equal(png, File.ReadAllBytes(Path.Combine(folder, "cache", "banner.png")));
@@ -334,7 +344,7 @@ public class JobTests
 
 			player = Player.Boot(folder);
 			WaitFor(player, "[Banner]");
-			Assert.Equal(3, asked.Count);
+			Assert.Equal(5, asked.Count);
 			player.Do("tap bt_close");
 			Assert.DoesNotContain("[Banner]", player.Do("show"));
 		}
@@ -391,10 +401,20 @@ public class JobTests
 		GameObject fading = new GameObject();
 		fading.AddComponent<Image>();
 		fading.AddComponent<Animating>().FadeOut(0.5f, "Image");
+		GameObject looping = new GameObject();
+		Animating loop = looping.AddComponent<Animating>().PopLoop(0.7f);
+		GameObject delayed = new GameObject();
+		Animating late = delayed.AddComponent<Animating>().ScaleTo(0.5f, 2f, 0.5f);
 
 		player.Do("wait 0.1");
 		Assert.True(popup.transform.localScale.x > 1f);
+		float stopped = loop.Stop().transform.localScale.x;
+		late.Stop();
 		player.Do("wait 1");
+
+		Assert.True(stopped > 1f);
+		Assert.Equal(stopped, looping.transform.localScale.x);
+		Assert.Equal(Vector3.one, delayed.transform.localScale);
 
 		Assert.Equal(Vector3.one, popup.transform.localScale);
 		Assert.Equal(new Vector3(100f, -50f, 0f), moving.transform.localPosition);

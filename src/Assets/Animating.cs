@@ -86,6 +86,9 @@ public class Animating : MonoBehaviour
 		state_shakeloop = 0;
 		state_tintloop = 0;
 		state_rotateby = 0;
+		timer_popup_delay = timer_scaleto_delay = timer_fillto_delay = 0.0f;
+		timer_fadeout_image_delay = timer_fadeout_text_delay = timer_fadeto_image_delay = timer_fadeto_text_delay = 0.0f;
+		StopAllCoroutines();
 
 		return this;
 	}

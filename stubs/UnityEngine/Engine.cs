@@ -158,6 +158,11 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		public void StopAllCoroutines()
+		{
+			Scene.coroutines.RemoveAll(coroutine => coroutine.owner == this);
+		}
+
 		// Calls Awake or Start once, Update every time, found by name as the engine does, private ones too.
 		internal void Send(string message)
 		{
@@ -185,7 +190,7 @@ namespace UnityEngine
 
 	public sealed class Coroutine
 	{
-		private readonly MonoBehaviour owner;
+		internal readonly MonoBehaviour owner;
 		private readonly IEnumerator routine;
 		private int frame;
 		private float resumeAt;
@@ -198,7 +203,7 @@ namespace UnityEngine
 
 		internal bool Alive
 		{
-			get { return owner != null && owner.gameObject != null; }
+			get { return owner != null && owner.gameObject != null && Scene.coroutines.Contains(this); }
 		}
 
 		internal bool Ready

@@ -244,6 +244,8 @@ public partial class Game : MonoBehaviour {
     {
         WWW www = new WWW(imageUrl.Replace("http:", "https:"));
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
 
         Texture2D texture = www.texture;
      
