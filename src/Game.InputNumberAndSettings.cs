@@ -411,14 +411,14 @@ public partial class Game : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            __foundation0[i].transform.localPosition = new Vector3(-__foundation0[i].transform.localPosition.x,
-                __foundation0[i].transform.localPosition.y, __foundation0[i].transform.localPosition.z);
+            __foundation[i].transform.localPosition = new Vector3(-__foundation[i].transform.localPosition.x,
+                __foundation[i].transform.localPosition.y, __foundation[i].transform.localPosition.z);
         }
 
         for (int i = 0; i < 4; i++)
         {
-            __freecell0[i].transform.localPosition = new Vector3(-__freecell0[i].transform.localPosition.x,
-                __freecell0[i].transform.localPosition.y, __freecell0[i].transform.localPosition.z);
+            __freecell[i].transform.localPosition = new Vector3(-__freecell[i].transform.localPosition.x,
+                __freecell[i].transform.localPosition.y, __freecell[i].transform.localPosition.z);
         }
     }
 }

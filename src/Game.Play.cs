@@ -20,15 +20,15 @@ public partial class Game : MonoBehaviour
 	}
 	
 	private void ShowHint() {
-		for (int m = 0; m < __tableau0.Length; m++) {
-			if (__tableau0[m].Cards.Length <= 0) {
+		for (int m = 0; m < __tableau.Length; m++) {
+			if (__tableau[m].Cards.Length <= 0) {
 				continue;
 			}
 			int i = 0;
-			for (int j = 0; j < __foundation0.Length; j++) {
-				if ((__foundation0[j].Last == null && __tableau0[m].Last.Face % 100 == 1) || (__foundation0[j].Last != null && __tableau0[m].Last.Face % 100 == __foundation0[j].Last.Face % 100 + 1 && __tableau0[m].Last.Face / 100 == __foundation0[j].Last.Face / 100)) {
-					__tableau0[m].transform.SetAsLastSibling();
-					__hint = __tableau0[m].Last.Highlight;
+			for (int j = 0; j < __foundation.Length; j++) {
+				if ((__foundation[j].Last == null && __tableau[m].Last.Face % 100 == 1) || (__foundation[j].Last != null && __tableau[m].Last.Face % 100 == __foundation[j].Last.Face % 100 + 1 && __tableau[m].Last.Face / 100 == __foundation[j].Last.Face / 100)) {
+					__tableau[m].transform.SetAsLastSibling();
+					__hint = __tableau[m].Last.Highlight;
 					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + i * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - i * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.transform.localPosition = new Vector2(0f, -i * TABLEAU_OFFSET_OPEN / 2f);
@@ -38,15 +38,15 @@ public partial class Game : MonoBehaviour
 				}
 			}
 		}
-		for (int k = 0; k < __freecell0.Length; k++) {
-			if (__freecell0[k].Cards.Length <= 0) {
+		for (int k = 0; k < __freecell.Length; k++) {
+			if (__freecell[k].Cards.Length <= 0) {
 				continue;
 			}
 			int l = 0;
-			for (int n = 0; n < __foundation0.Length; n++) {
-				if ((__foundation0[n].Last == null && __freecell0[k].Last.Face % 100 == 1) || (__foundation0[n].Last != null && __freecell0[k].Last.Face % 100 == __foundation0[n].Last.Face % 100 + 1 && __freecell0[k].Last.Face / 100 == __foundation0[n].Last.Face / 100)) {
-					__freecell0[k].transform.SetAsLastSibling();
-					__hint = __freecell0[k].Last.Highlight;
+			for (int n = 0; n < __foundation.Length; n++) {
+				if ((__foundation[n].Last == null && __freecell[k].Last.Face % 100 == 1) || (__foundation[n].Last != null && __freecell[k].Last.Face % 100 == __foundation[n].Last.Face % 100 + 1 && __freecell[k].Last.Face / 100 == __foundation[n].Last.Face / 100)) {
+					__freecell[k].transform.SetAsLastSibling();
+					__hint = __freecell[k].Last.Highlight;
 					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + l * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - l * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.transform.localPosition = new Vector2(0f, -l * TABLEAU_OFFSET_OPEN / 2f);
@@ -56,15 +56,15 @@ public partial class Game : MonoBehaviour
 				}
 			}
 		}
-		for (int cell = 0; cell < __freecell0.Length; cell++) {
-			if (__freecell0[cell].Cards.Length <= 0) {
+		for (int cell = 0; cell < __freecell.Length; cell++) {
+			if (__freecell[cell].Cards.Length <= 0) {
 				continue;
 			}
 			int offset = 0;
-			for (int target = 0; target < __tableau0.Length; target++) {
-				if ((__tableau0[target].Last == null) || (__tableau0[target].Last != null && __tableau0[target].Last.Face % 100 == __freecell0[cell].Last.Face % 100 + 1 && __tableau0[target].Last.Face / 100 % 2 != __freecell0[cell].Last.Face / 100 % 2)) {
-					__freecell0[cell].transform.SetAsLastSibling();
-					__hint = __freecell0[cell].Last.Highlight;
+			for (int target = 0; target < __tableau.Length; target++) {
+				if ((__tableau[target].Last == null) || (__tableau[target].Last != null && __tableau[target].Last.Face % 100 == __freecell[cell].Last.Face % 100 + 1 && __tableau[target].Last.Face / 100 % 2 != __freecell[cell].Last.Face / 100 % 2)) {
+					__freecell[cell].transform.SetAsLastSibling();
+					__hint = __freecell[cell].Last.Highlight;
 					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + offset * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - offset * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.transform.localPosition = new Vector2(0f, -offset * TABLEAU_OFFSET_OPEN / 2f);
@@ -77,32 +77,32 @@ public partial class Game : MonoBehaviour
 		int emptyCells = 0;
 		int emptyColumns = 0;
 		for (int cell = 0; cell < 4; cell++) {
-			if (__freecell0[cell].Last == null) {
+			if (__freecell[cell].Last == null) {
 				emptyCells++;
 			}
 		}
 		for (int column = 0; column < 8; column++) {
-			if (__tableau0[column].Last == null) {
+			if (__tableau[column].Last == null) {
 				emptyColumns++;
 			}
 		}
-		for (int from = 0; from < __tableau0.Length; from++) {
-			if (__tableau0[from].Cards.Length <= 0) {
+		for (int from = 0; from < __tableau.Length; from++) {
+			if (__tableau[from].Cards.Length <= 0) {
 				continue;
 			}
-			for (int index = 0; index < __tableau0[from].Cards.Length; index++) {
-				if (!__tableau0[from].Cards[index].Movable) {
+			for (int index = 0; index < __tableau[from].Cards.Length; index++) {
+				if (!__tableau[from].Cards[index].Movable) {
 					continue;
 				}
-				int above = __tableau0[from].Cards.Length - index - 1;
+				int above = __tableau[from].Cards.Length - index - 1;
 				if (above >= (1 + emptyCells) * (1 + emptyColumns)) {
 					continue;
 				}
-				for (int to = 0; to < __tableau0.Length; to++) {
-					if (to != from && (__tableau0[to].Cards.Length > 0 || above < (1 + emptyCells) * emptyColumns) && ((__tableau0[to].Last == null) || (__tableau0[to].Last != null && __tableau0[to].Last.Face % 100 == __tableau0[from].Cards[index].Face % 100 + 1 && __tableau0[to].Last.Face / 100 % 2 != __tableau0[from].Cards[index].Face / 100 % 2))) {
-						if (!(index > 0) || __tableau0[to].Last == null || __tableau0[to].Last.Face % 100 != __tableau0[from].Cards[index - 1].Face % 100 || __tableau0[to].Last.Face / 100 % 2 != __tableau0[from].Cards[index - 1].Face / 100 % 2) {
-							__tableau0[from].transform.SetAsLastSibling();
-							__hint = __tableau0[from].Cards[index].Highlight;
+				for (int to = 0; to < __tableau.Length; to++) {
+					if (to != from && (__tableau[to].Cards.Length > 0 || above < (1 + emptyCells) * emptyColumns) && ((__tableau[to].Last == null) || (__tableau[to].Last != null && __tableau[to].Last.Face % 100 == __tableau[from].Cards[index].Face % 100 + 1 && __tableau[to].Last.Face / 100 % 2 != __tableau[from].Cards[index].Face / 100 % 2))) {
+						if (!(index > 0) || __tableau[to].Last == null || __tableau[to].Last.Face % 100 != __tableau[from].Cards[index - 1].Face % 100 || __tableau[to].Last.Face / 100 % 2 != __tableau[from].Cards[index - 1].Face / 100 % 2) {
+							__tableau[from].transform.SetAsLastSibling();
+							__hint = __tableau[from].Cards[index].Highlight;
 							__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + above * TABLEAU_OFFSET_OPEN / 2f);
 							__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - above * TABLEAU_OFFSET_OPEN / 2f);
 							__hint.transform.localPosition = new Vector2(0f, -above * TABLEAU_OFFSET_OPEN / 2f);
@@ -159,13 +159,13 @@ public partial class Game : MonoBehaviour
 		}
 		_game = playInfo.deck.ToList();
 		for (int i = 0; i < 4; i++) {
-			__freecell0[i].Clear();
+			__freecell[i].Clear();
 		}
 		for (int j = 0; j < 4; j++) {
-			__foundation0[j].Clear();
+			__foundation[j].Clear();
 		}
 		for (int k = 0; k < 8; k++) {
-			__tableau0[k].Clear();
+			__tableau[k].Clear();
 		}
 		List<CardInfo> cellCards = new List<CardInfo>();
 		for (int l = 0; l < playInfo.status.Length; l++) {
@@ -213,8 +213,8 @@ public partial class Game : MonoBehaviour
 			for (int place = 0; place < freecellInfos[cell].Count; place++) {
 				GameObject cardObject = new GameObject();
 				cardObject.AddComponent<Card>().Init(freecellInfos[cell][place].index, _game[freecellInfos[cell][place].index], this, _theme_face);
-				cardObject.transform.SetParent(__freecell0[cell].transform, false);
-				__freecell0[cell].Add(cardObject.GetComponent<Card>(), false, true);
+				cardObject.transform.SetParent(__freecell[cell].transform, false);
+				__freecell[cell].Add(cardObject.GetComponent<Card>(), false, true);
 				__cards.Add(cardObject.GetComponent<Card>());
 			}
 		}
@@ -222,8 +222,8 @@ public partial class Game : MonoBehaviour
 			for (int place = 0; place < foundationInfos[foundation].Count; place++) {
 				GameObject cardObject = new GameObject();
 				cardObject.AddComponent<Card>().Init(foundationInfos[foundation][place].index, _game[foundationInfos[foundation][place].index], this, _theme_face);
-				cardObject.transform.SetParent(__foundation0[foundation].transform, false);
-				__foundation0[foundation].Add(cardObject.GetComponent<Card>(), false, true);
+				cardObject.transform.SetParent(__foundation[foundation].transform, false);
+				__foundation[foundation].Add(cardObject.GetComponent<Card>(), false, true);
 				__cards.Add(cardObject.GetComponent<Card>());
 			}
 		}
@@ -231,12 +231,12 @@ public partial class Game : MonoBehaviour
 			for (int place = 0; place < tableauInfos[column].Count; place++) {
 				GameObject cardObject = new GameObject();
 				cardObject.AddComponent<Card>().Init(tableauInfos[column][place].index, _game[tableauInfos[column][place].index], this, _theme_face);
-				cardObject.transform.SetParent(__tableau0[column].transform, false);
+				cardObject.transform.SetParent(__tableau[column].transform, false);
 				if (place > 0) {
-					cardObject.transform.localPosition = __tableau0[column].Last.transform.localPosition + Vector3.down * TABLEAU_OFFSET_OPEN;
+					cardObject.transform.localPosition = __tableau[column].Last.transform.localPosition + Vector3.down * TABLEAU_OFFSET_OPEN;
 					cardObject.GetComponent<Card>().SetPosition(cardObject.transform.localPosition);
 				}
-				__tableau0[column].Add(cardObject.GetComponent<Card>(), false, true);
+				__tableau[column].Add(cardObject.GetComponent<Card>(), false, true);
 				__cards.Add(cardObject.GetComponent<Card>());
 			}
 		}
@@ -313,20 +313,20 @@ public partial class Game : MonoBehaviour
 	private IEnumerator SetCards() {
 		isMoving = true;
 		for (int i = 0; i < 4; i++) {
-			__freecell0[i].Clear();
+			__freecell[i].Clear();
 		}
 		for (int j = 0; j < 4; j++) {
-			__foundation0[j].Clear();
+			__foundation[j].Clear();
 		}
 		for (int k = 0; k < 8; k++) {
-			__tableau0[k].Clear();
+			__tableau[k].Clear();
 		}
 		yield return null;
 		for (int l = 0; l < __cards.Count; l++) {
-			__tableau0[l % 8].transform.SetAsLastSibling();
-			__tableau0[l % 8].Add(__cards[l], false, false);
-			__cards[l].transform.SetParent(__tableau0[l % 8].transform, true);
-			__cards[l].SimpleMove(0.1f, Vector3.down * (__tableau0[l % 8].transform.childCount - 1) * TABLEAU_OFFSET_OPEN, true);
+			__tableau[l % 8].transform.SetAsLastSibling();
+			__tableau[l % 8].Add(__cards[l], false, false);
+			__cards[l].transform.SetParent(__tableau[l % 8].transform, true);
+			__cards[l].SimpleMove(0.1f, Vector3.down * (__tableau[l % 8].transform.childCount - 1) * TABLEAU_OFFSET_OPEN, true);
 			PlaySound(flipSound, 1f, 0f);
 			yield return new WaitForSeconds(0.07f);
 		}
@@ -380,7 +380,7 @@ public partial class Game : MonoBehaviour
 	
 	private bool CheckAutoCollect() {
 		for (int i = 0; i < 8; i++) {
-			if (__tableau0[i].Cards.Length != 0 && !__tableau0[i].Cards[0].Movable) {
+			if (__tableau[i].Cards.Length != 0 && !__tableau[i].Cards[0].Movable) {
 				return false;
 			}
 		}
@@ -397,13 +397,13 @@ public partial class Game : MonoBehaviour
 		__autocollect.SetActive(false);
 		isCollecting = true;
 		isMoving = true;
-		while (__foundation0[0].Last == null || __foundation0[0].Cards.Length < 13 || __foundation0[1].Last == null || __foundation0[1].Cards.Length < 13 || __foundation0[2].Last == null || __foundation0[2].Cards.Length < 13 || __foundation0[3].Last == null || __foundation0[3].Cards.Length < 13) {
+		while (__foundation[0].Last == null || __foundation[0].Cards.Length < 13 || __foundation[1].Last == null || __foundation[1].Cards.Length < 13 || __foundation[2].Last == null || __foundation[2].Cards.Length < 13 || __foundation[3].Last == null || __foundation[3].Cards.Length < 13) {
 			bool moved = false;
 			for (int i = 0; i < 8; i++) {
 				for (int j = 0; j < 4; j++) {
-					Card last = __tableau0[i].Last;
-					if (last != null && ((__foundation0[j].Last == null && last.Face % 100 == 1) || (__foundation0[j].Last != null && __foundation0[j].Last.Face % 100 + 1 == last.Face % 100 && __foundation0[j].Last.Face / 100 == last.Face / 100))) {
-						last.MoveTo(__foundation0[j], __foundation0[j].transform.localPosition);
+					Card last = __tableau[i].Last;
+					if (last != null && ((__foundation[j].Last == null && last.Face % 100 == 1) || (__foundation[j].Last != null && __foundation[j].Last.Face % 100 + 1 == last.Face % 100 && __foundation[j].Last.Face / 100 == last.Face / 100))) {
+						last.MoveTo(__foundation[j], __foundation[j].transform.localPosition);
 						moved = true;
 						yield return new WaitWhile(last.Moving);
 						yield return new WaitForSeconds(0.1f);
@@ -416,9 +416,9 @@ public partial class Game : MonoBehaviour
 			if (final) {
 				for (int l = 0; l < 4; l++) {
 					for (int n = 0; n < 4; n++) {
-						Card last2 = __freecell0[l].Last;
-						if (last2 != null && ((__foundation0[n].Last == null && last2.Face % 100 == 1) || (__foundation0[n].Last != null && __foundation0[n].Last.Face % 100 + 1 == last2.Face % 100 && __foundation0[n].Last.Face / 100 == last2.Face / 100))) {
-							last2.MoveTo(__foundation0[n], __foundation0[n].transform.localPosition);
+						Card last2 = __freecell[l].Last;
+						if (last2 != null && ((__foundation[n].Last == null && last2.Face % 100 == 1) || (__foundation[n].Last != null && __foundation[n].Last.Face % 100 + 1 == last2.Face % 100 && __foundation[n].Last.Face / 100 == last2.Face / 100))) {
+							last2.MoveTo(__foundation[n], __foundation[n].transform.localPosition);
 							moved = true;
 							yield return new WaitWhile(last2.Moving);
 							yield return new WaitForSeconds(0.1f);
@@ -442,17 +442,17 @@ public partial class Game : MonoBehaviour
 			return;
 		}
 		for (int i = 0; i < 4; i++) {
-			if (__freecell0[i].Cards.Length > 0) {
+			if (__freecell[i].Cards.Length > 0) {
 				return;
 			}
 		}
 		for (int j = 0; j < 4; j++) {
-			if (__foundation0[j].Cards.Length < 13) {
+			if (__foundation[j].Cards.Length < 13) {
 				return;
 			}
 		}
 		for (int k = 0; k < 8; k++) {
-			if (__tableau0[k].Cards.Length > 0) {
+			if (__tableau[k].Cards.Length > 0) {
 				return;
 			}
 		}

@@ -24,13 +24,13 @@ public partial class Game : MonoBehaviour {
 
         // empty free cell count
         for (int i=0; i<4; i++) {
-            if (__freecell0[i].Last == null)
+            if (__freecell[i].Last == null)
                 freecell_count ++;
         }
 
         // empty table count
         for (int i=0; i<8; i++) {
-            if (__tableau0[i].Last == null)
+            if (__tableau[i].Last == null)
                 tableau_count ++;
         }
 
@@ -41,12 +41,12 @@ public partial class Game : MonoBehaviour {
                 if (stack.Index == i)
                     continue;
 
-                if ((__foundation0[i].Last == null && rank == 1) || 
-                    (__foundation0[i].Last != null && 
-                    rank == __foundation0[i].Last.Face % 100 + 1 && 
-                     suit == __foundation0[i].Last.Face / 100)) {
-                    positions.Add(__foundation0[i].transform.localPosition);
-                    stacks.Add(__foundation0[i]);
+                if ((__foundation[i].Last == null && rank == 1) || 
+                    (__foundation[i].Last != null && 
+                    rank == __foundation[i].Last.Face % 100 + 1 && 
+                     suit == __foundation[i].Last.Face / 100)) {
+                    positions.Add(__foundation[i].transform.localPosition);
+                    stacks.Add(__foundation[i]);
                 }
             }
         }
@@ -56,11 +56,11 @@ public partial class Game : MonoBehaviour {
                 if (stack.Index == i+4)
                     continue;
                 
-                if (__tableau0[i].Last != null &&
-                    rank == __tableau0[i].Last.Face % 100 - 1 &&
-                     suit % 2 != __tableau0[i].Last.Face / 100 % 2) {
-                    positions.Add(__tableau0[i].transform.localPosition + __tableau0[i].Last.transform.localPosition + Vector3.down * TABLEAU_OFFSET_OPEN);
-                    stacks.Add(__tableau0[i]);
+                if (__tableau[i].Last != null &&
+                    rank == __tableau[i].Last.Face % 100 - 1 &&
+                     suit % 2 != __tableau[i].Last.Face / 100 % 2) {
+                    positions.Add(__tableau[i].transform.localPosition + __tableau[i].Last.transform.localPosition + Vector3.down * TABLEAU_OFFSET_OPEN);
+                    stacks.Add(__tableau[i]);
                 }
             }
 
@@ -68,9 +68,9 @@ public partial class Game : MonoBehaviour {
                 if (stack.Index == i+4)
                     continue;
                 
-                if (__tableau0[i].Last == null && siblings < (1 + freecell_count) * tableau_count) {
-                    positions.Add(__tableau0[i].transform.localPosition);
-                    stacks.Add(__tableau0[i]);
+                if (__tableau[i].Last == null && siblings < (1 + freecell_count) * tableau_count) {
+                    positions.Add(__tableau[i].transform.localPosition);
+                    stacks.Add(__tableau[i]);
                 }
             }
         }
@@ -80,9 +80,9 @@ public partial class Game : MonoBehaviour {
                 if (stack.Index == -i-1)
                     continue;
                 
-                if (__freecell0[i].Last == null) {
-                    positions.Add(__freecell0[i].transform.localPosition);
-                    stacks.Add(__freecell0[i]);
+                if (__freecell[i].Last == null) {
+                    positions.Add(__freecell[i].transform.localPosition);
+                    stacks.Add(__freecell[i]);
                 }
             }
         }
@@ -132,7 +132,7 @@ public partial class Game : MonoBehaviour {
             playInfo = new PlayInfo();
             playInfo.Init(_game.ToArray(), _number);
         }
-        playInfo.UpdateStatus(__freecell0, __foundation0, __tableau0, _score, _move, _tick);
+        playInfo.UpdateStatus(__freecell, __foundation, __tableau, _score, _move, _tick);
     }
 
     private void AddMoveInfo(int count, int stack_from, int stack_to, int open_place)
@@ -159,19 +159,19 @@ public partial class Game : MonoBehaviour {
         Stack stackFrom = null;
         
         if (move.stack_to < 0) {
-            stackTo = __freecell0[-move.stack_to-1];
+            stackTo = __freecell[-move.stack_to-1];
         } else if (move.stack_to >= 0 && move.stack_to < 4) {
-            stackTo = __foundation0[move.stack_to];
+            stackTo = __foundation[move.stack_to];
         } else if (move.stack_to >= 4) {
-            stackTo = __tableau0[move.stack_to-4];
+            stackTo = __tableau[move.stack_to-4];
         }
 
         if (move.stack_from < 0) {
-            stackFrom = __freecell0[-move.stack_from-1];
+            stackFrom = __freecell[-move.stack_from-1];
         } else if (move.stack_from >= 0 && move.stack_from < 4) {
-            stackFrom = __foundation0[move.stack_from];
+            stackFrom = __foundation[move.stack_from];
         } else if (move.stack_from >= 4) {
-            stackFrom = __tableau0[move.stack_from-4];
+            stackFrom = __tableau[move.stack_from-4];
         }
 
         if (stackTo == null || stackFrom == null || stackTo.Cards.Length < move.count) {

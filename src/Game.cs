@@ -76,7 +76,7 @@ public partial class Game : MonoBehaviour
 	GameObject panelView;	// PanelView
 	GameObject bannerView;	// BannerView
 
-	Stack[] __tableau0, __foundation0, __freecell0;
+	Stack[] __tableau, __foundation, __freecell;
 	List<Card> __cards;
 
 	GameObject __deck, __bg, __particle;
@@ -364,7 +364,7 @@ public partial class Game : MonoBehaviour
 		__deck.transform.localPosition = new Vector3(0.0f, W_HEIGHT / 2f + 200f, 0.0f);
 
         // Freecell
-        __freecell0 = new Stack[4];
+        __freecell = new Stack[4];
 		for (int i = 0; i < 4; i++) {
 			cardPile = new GameObject();
 			cardPile.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/card_bg");
@@ -375,11 +375,11 @@ public partial class Game : MonoBehaviour
 			cardPile.transform.SetParent(panel.transform, false);
 			cardPile.transform.localPosition = new Vector3(((i - 3.5f) * 95f - 8f) * Direction, W_HEIGHT / 2f - 180f, 0.0f);
 			
-			__freecell0[i] = cardPile.AddComponent<Stack>().Init(-i - 1);
+			__freecell[i] = cardPile.AddComponent<Stack>().Init(-i - 1);
 		}	
 		
 		// Foundation
-		__foundation0 = new Stack[4];
+		__foundation = new Stack[4];
 		for (int i = 0; i < 4; ++i) {
 			cardPile = new GameObject();
 			cardPile.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/card_foundation");
@@ -390,11 +390,11 @@ public partial class Game : MonoBehaviour
 			cardPile.transform.SetParent(panel.transform, false);
 			cardPile.transform.localPosition = new Vector3((-(i - 3.5f) * 95f + 8f) * Direction, W_HEIGHT / 2f - 180f, 0.0f);
 
-            __foundation0[i] = cardPile.AddComponent<Stack>().Init(i);
+            __foundation[i] = cardPile.AddComponent<Stack>().Init(i);
 		}
 
 		// Card Piles
-		__tableau0 = new Stack[8];
+		__tableau = new Stack[8];
 		for (int i = 0; i < 8; i++) {
             cardPile = new GameObject();
             cardPile.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/cardb_bot");
@@ -402,7 +402,7 @@ public partial class Game : MonoBehaviour
             cardPile.transform.SetParent(panel.transform, false);
 			cardPile.transform.localPosition = new Vector3((i - 3.5f) * 97.25f, W_HEIGHT / 2f - 350f, 0.0f);
 		
-			__tableau0[i] = cardPile.AddComponent<Stack>().Init(4 + i);
+			__tableau[i] = cardPile.AddComponent<Stack>().Init(4 + i);
 		}
 
 		// Menu

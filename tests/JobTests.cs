@@ -192,20 +192,20 @@ public class JobTests
 	{
 		string folder = Play.NewFolder();
 		Player player = Player.Boot(folder);
-		float cell = Play.Field<Stack[]>("__freecell0")[0].transform.localPosition.x;
-		float foundation = Play.Field<Stack[]>("__foundation0")[0].transform.localPosition.x;
+		float cell = Play.Field<Stack[]>("__freecell")[0].transform.localPosition.x;
+		float foundation = Play.Field<Stack[]>("__foundation")[0].transform.localPosition.x;
 		Assert.Contains("[Sound: on] [Music: on] [Left Handed: off] [Auto Collect: on]", player.Do("tap btn_01") + player.Do("show"));
 
 		player.Do("tap Sound");
 		player.Do("tap Music");
 		player.Do("tap Left Handed");
 		player.Do("tap Auto Collect");
-		Assert.Equal(-cell, Play.Field<Stack[]>("__freecell0")[0].transform.localPosition.x);
+		Assert.Equal(-cell, Play.Field<Stack[]>("__freecell")[0].transform.localPosition.x);
 		Assert.False(Play.Field<AudioSource>("musicSource").isPlaying);
 
 		player = Player.Boot(folder);
-		Assert.Equal(-cell, Play.Field<Stack[]>("__freecell0")[0].transform.localPosition.x);
-		Assert.Equal(-foundation, Play.Field<Stack[]>("__foundation0")[0].transform.localPosition.x);
+		Assert.Equal(-cell, Play.Field<Stack[]>("__freecell")[0].transform.localPosition.x);
+		Assert.Equal(-foundation, Play.Field<Stack[]>("__foundation")[0].transform.localPosition.x);
 		Assert.False(Play.Field<AudioSource>("musicSource").isPlaying);
 		player.Do("click " + player.Pile("t1").Split(' ').Last());
 		Assert.False(Play.Field<AudioSource>("audioSource").isPlaying);
