@@ -134,7 +134,7 @@ public partial class Game : MonoBehaviour
 				Advertisement.Show("video");
 			}
 		}
-		if (win && !isReview && UnityEngine.Random.Range(0, 99) < 20 && SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) > THEME_BGS) {
+		if (win && !isReview && UnityEngine.Random.Range(0, 99) < 20 && SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) > 10) {
 			ShowConfirm("Enjoying FreeCell?", "Please rate us or \nleave us a review!!\n<size=60><color=#ff9900>★★★★★</color></size>", "Rate Now", "Later", delegate {
 				OnReview();
 			});

@@ -189,7 +189,7 @@ public partial class Game : MonoBehaviour {
 		faceHighlight.transform.SetParent(facesContent.transform);
 		faceHighlight.transform.localPosition = new Vector3 ((_theme_face - 1 - 2.5f) * 105, 0);
 
-		for (int j = 0; j < 6; j++) {
+		for (int j = 0; j < THEME_FACES; j++) {
 			int facei = j + 1;
 
 			GameObject face = new GameObject ();

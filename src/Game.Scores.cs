@@ -106,7 +106,7 @@ public partial class Game : MonoBehaviour {
     oObject.transform.SetParent(content.transform, false);
     oObject.transform.localPosition = new Vector3(0, 500);
 
-    for (int z = 0; z < THEME_BGS; z++) {
+    for (int z = 0; z < 10; z++) {
       GameObject pObject = new GameObject();
       pObject.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
       pObject.GetComponent<Text>().text = (z + 1).ToString();

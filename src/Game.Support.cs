@@ -537,7 +537,7 @@ public partial class Game : MonoBehaviour {
 
         Application.OpenURL (REVIEW_URL_ANDROID);
 
-        SecurityPlayerPrefs.SetString ("isReview1.2", true.ToString ());
+        SecurityPlayerPrefs.SetString ("isReview" + PROJECT_VERSION, true.ToString ());
     }
 
     private void Update ()

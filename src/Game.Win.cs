@@ -11,7 +11,7 @@ public partial class Game : MonoBehaviour
         _records.Add(DateTime.UtcNow, _score);
         _records = _records
             .OrderByDescending(pair => pair.Value)
-            .Take(THEME_BGS)
+            .Take(10)
             .ToDictionary(pair => pair.Key, pair => pair.Value);
         var buffer = string.Empty;
         foreach (var pair in _records)

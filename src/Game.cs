@@ -215,7 +215,7 @@ public partial class Game : MonoBehaviour
 				_records.Add(t, r);
 			}
 		}
-		_records = _records.OrderByDescending(pair => pair.Value).Take(THEME_BGS).ToDictionary(pair => pair.Key, pair => pair.Value);
+		_records = _records.OrderByDescending(pair => pair.Value).Take(10).ToDictionary(pair => pair.Key, pair => pair.Value);
 
 		// Initialize Game Data
 		_game = new List<int>();
