@@ -326,7 +326,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 		
 		/* Get available dropable positions */
 		_stacked = _stack.StackedCards(this);
-		var data = _game.GetDropablePostion(_stack, _suit, _rank, _stacked == null ? 0 : _stacked.Length);
+		var data = _game.GetDropablePosition(_stack, _suit, _rank, _stacked == null ? 0 : _stacked.Length);
 		_dropable_position = (List<Vector3>)data[0];
 		_dropable_stack = (List<Stack>)data[1];
 		
@@ -417,7 +417,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 		if (!_movable) return;
 
 		Card[] stacked = _stack.StackedCards(this);
-		var data = _game.GetDropablePostion(_stack, _suit, _rank, stacked == null ? 0 : stacked.Length);
+		var data = _game.GetDropablePosition(_stack, _suit, _rank, stacked == null ? 0 : stacked.Length);
 
 		if (data.Count > 0 && ((List<Vector3>)data[0]).Count > 0)
 		{

@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 
 public partial class Game : MonoBehaviour {
 
-    public ArrayList GetDropablePostion (Stack stack, int suit, int rank, int siblings)
+    public ArrayList GetDropablePosition (Stack stack, int suit, int rank, int siblings)
     {
         ArrayList dropables = new ArrayList ();
         List<Vector3> positions = new List<Vector3>();
@@ -308,14 +308,14 @@ public partial class Game : MonoBehaviour {
         SecurityPlayerPrefs.SetString("banner", System.DateTime.UtcNow.ToString());
     }
 
-    public void PlaySound(AudioClip clip, float volumn = 1f, float delay = 0f)
+    public void PlaySound(AudioClip clip, float volume = 1f, float delay = 0f)
     {
         if (isSound) {
             if (delay > 0f) {
                 audioSource.clip = clip;
                 audioSource.PlayDelayed(delay);
             } else {
-                audioSource.PlayOneShot(clip, volumn);
+                audioSource.PlayOneShot(clip, volume);
             }
         }
     }
@@ -552,11 +552,11 @@ public partial class Game : MonoBehaviour {
             }
             
             if (!_paused) {
-                long prev_sec = _tick;
+                long prev_tick = _tick;
                                 
                 _tick += (int)(Time.deltaTime*10000000f);
 
-                if (prev_sec/10000000 < _tick/10000000) {
+                if (prev_tick/10000000 < _tick/10000000) {
                     _score = Mathf.Max(0, _score-(_auto_collect ? 10 : 5));
                     __score.text = "Score : " + _score.ToString ("N0");
 

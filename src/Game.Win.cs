@@ -53,11 +53,11 @@ public partial class Game : MonoBehaviour
             {
                 if (success)
                 {
-                    Debug.Log("ReporotScore: Success");
+                    Debug.Log("ReportScore: Success");
                 }
                 else
                 {
-                    Debug.Log("ReporotScore: Fail");
+                    Debug.Log("ReportScore: Fail");
                 }
             });
             // 자신의 최장연승을 리더보드 테이블에 걸맞는 랭킹에 추가
@@ -65,11 +65,11 @@ public partial class Game : MonoBehaviour
             {
                 if (success)
                 {
-                    Debug.Log("ReporotScore: Success");
+                    Debug.Log("ReportScore: Success");
                 }
                 else
                 {
-                    Debug.Log("ReporotScore: Fail");
+                    Debug.Log("ReportScore: Fail");
                 }
             });
         }
