@@ -164,9 +164,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 
 		if (_target_stack != null)
 		{
-			var tmp = _stack;
-
-			if (tmp != _target_stack)
+			if (_stack != _target_stack)
 			{
 				_target_stack.Add(this, sound: false, open: open);
 			}
@@ -185,7 +183,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 		
 		_target = Vector3.zero;
 		if (stack.Type == Stack.StackType.Tableau)
-			_target = Vector3.down * (float)count * _game.OFFSET_OPEN;
+			_target = Vector3.down * count * _game.OFFSET_OPEN;
 		this.transform.parent.SetAsLastSibling();
 		this._lerp = true;
 		this._drag = false;
@@ -203,9 +201,9 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 		{
 			if (_target_stack != null)
 			{
-				var tmp = _stack;
+				var from = _stack;
 
-				if (tmp != _target_stack)
+				if (from != _target_stack)
 				{
 					_game.PlaySound(_game.cardSound, 1.0f, 0.0f);
 					_target_stack.Add(this, sound: true, open: true);
@@ -229,7 +227,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 				}
 				
 				/* Send event */
-				_game.OnCardMoved((_stacked == null ? 0 : _stacked.Length) + 1, tmp.Index, _target_stack.Index, _target_stack.Index);
+				_game.OnCardMoved((_stacked == null ? 0 : _stacked.Length) + 1, from.Index, _target_stack.Index, _target_stack.Index);
 			}
 		};
 
@@ -267,7 +265,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 				{
 					_stacked[i].transform.localPosition = this.transform.localPosition + Vector3.down 
 						* (_stack.Type == Stack.StackType.Tableau ? _game.OFFSET_OPEN : 0.0f) 
-						* (float)(i+1);
+						* (i+1);
 				}
 			}
 
@@ -286,7 +284,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 					{
 						_stacked[i].SetPosition(_position + Vector3.down 
 							* (_stack.Type == Stack.StackType.Tableau ? _game.OFFSET_OPEN : 0.0f) 
-							* (float)(i+1));
+							* (i+1));
 					}
 				}
 
@@ -393,7 +391,7 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 		{
 			for (int i = 0; i < _stacked.Length; ++i)
 			{
-				_stacked[i].transform.localPosition = this.transform.localPosition + Vector3.down * _game.OFFSET_OPEN * (float)(i+1);
+				_stacked[i].transform.localPosition = this.transform.localPosition + Vector3.down * _game.OFFSET_OPEN * (i+1);
 			}
 		}
 	}

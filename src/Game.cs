@@ -239,8 +239,7 @@ public partial class Game : MonoBehaviour
 
 
         // Ads Initialization
-        string gameId = null;		
-		gameId = androidGameId;
+        string gameId = androidGameId;
 
 		if (string.IsNullOrEmpty(gameId)) {
 			Debug.LogError("Failed to initialize Unity Ads. Game ID is null or empty.");
@@ -258,8 +257,7 @@ public partial class Game : MonoBehaviour
 		if(playInfo == null) {
 			StartGame(true, 0);
 		} else {
-			bool isSuccessed = LoadGame();
-			if(!isSuccessed) StartGame(true, 0);
+			if(!LoadGame()) StartGame(true, 0);
 		}
 	}
 
@@ -279,13 +277,13 @@ public partial class Game : MonoBehaviour
 		__bg = bg;
 
 		// Star Particle System
-		GameObject _particle = new GameObject();
-		_particle.AddComponent<ParticleSystem>().Stop();
-		_particle.GetComponent<ParticleSystemRenderer>().material = Resources.Load<Material>("star");
-		_particle.GetComponent<ParticleSystemRenderer>().sortingOrder = 1;
-		var main_particle = _particle.GetComponent<ParticleSystem>().main;
-		var emission_particle = _particle.GetComponent<ParticleSystem>().emission;
-		var shape_particle = _particle.GetComponent<ParticleSystem>().shape;
+		GameObject particle = new GameObject();
+		particle.AddComponent<ParticleSystem>().Stop();
+		particle.GetComponent<ParticleSystemRenderer>().material = Resources.Load<Material>("star");
+		particle.GetComponent<ParticleSystemRenderer>().sortingOrder = 1;
+		var main_particle = particle.GetComponent<ParticleSystem>().main;
+		var emission_particle = particle.GetComponent<ParticleSystem>().emission;
+		var shape_particle = particle.GetComponent<ParticleSystem>().shape;
 		main_particle.playOnAwake = false;
 		main_particle.startSize = 20.0f;
 		main_particle.startSpeed = 200.0f;
@@ -295,9 +293,9 @@ public partial class Game : MonoBehaviour
 		emission_particle.rateOverTime = 100.0f;
 		shape_particle.radius = 50.0f;
 		shape_particle.shapeType = ParticleSystemShapeType.ConeVolumeShell;
-		_particle.transform.SetParent(panel.transform, false);
-		_particle.transform.localPosition = new Vector3(-298f, W_HEIGHT / 2f - 150f, 0f);
-		__particle = _particle;
+		particle.transform.SetParent(panel.transform, false);
+		particle.transform.localPosition = new Vector3(-298f, W_HEIGHT / 2f - 150f, 0f);
+		__particle = particle;
 
 		// Clock
 		text = new GameObject();
