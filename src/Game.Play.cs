@@ -20,38 +20,38 @@ public partial class Game : MonoBehaviour
 	}
 	
 	private void ShowHint() {
-		for (int m = 0; m < __tableau.Length; m++) {
-			if (__tableau[m].Cards.Length <= 0) {
+		for (int column = 0; column < __tableau.Length; column++) {
+			if (__tableau[column].Cards.Length <= 0) {
 				continue;
 			}
-			int i = 0;
-			for (int j = 0; j < __foundation.Length; j++) {
-				if ((__foundation[j].Last == null && __tableau[m].Last.Face % 100 == 1) || (__foundation[j].Last != null && __tableau[m].Last.Face % 100 == __foundation[j].Last.Face % 100 + 1 && __tableau[m].Last.Face / 100 == __foundation[j].Last.Face / 100)) {
-					__tableau[m].transform.SetAsLastSibling();
-					__hint = __tableau[m].Last.Highlight;
-					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + i * TABLEAU_OFFSET_OPEN / 2f);
-					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - i * TABLEAU_OFFSET_OPEN / 2f);
-					__hint.transform.localPosition = new Vector2(0f, -i * TABLEAU_OFFSET_OPEN / 2f);
+			int offset = 0;
+			for (int foundation = 0; foundation < __foundation.Length; foundation++) {
+				if ((__foundation[foundation].Last == null && __tableau[column].Last.Face % 100 == 1) || (__foundation[foundation].Last != null && __tableau[column].Last.Face % 100 == __foundation[foundation].Last.Face % 100 + 1 && __tableau[column].Last.Face / 100 == __foundation[foundation].Last.Face / 100)) {
+					__tableau[column].transform.SetAsLastSibling();
+					__hint = __tableau[column].Last.Highlight;
+					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + offset * TABLEAU_OFFSET_OPEN / 2f);
+					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - offset * TABLEAU_OFFSET_OPEN / 2f);
+					__hint.transform.localPosition = new Vector2(0f, -offset * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.GetComponent<Image>().enabled = true;
-					Debug.Log("Foundation:" + j);
+					Debug.Log("Foundation:" + foundation);
 					return;
 				}
 			}
 		}
-		for (int k = 0; k < __freecell.Length; k++) {
-			if (__freecell[k].Cards.Length <= 0) {
+		for (int cell = 0; cell < __freecell.Length; cell++) {
+			if (__freecell[cell].Cards.Length <= 0) {
 				continue;
 			}
-			int l = 0;
-			for (int n = 0; n < __foundation.Length; n++) {
-				if ((__foundation[n].Last == null && __freecell[k].Last.Face % 100 == 1) || (__foundation[n].Last != null && __freecell[k].Last.Face % 100 == __foundation[n].Last.Face % 100 + 1 && __freecell[k].Last.Face / 100 == __foundation[n].Last.Face / 100)) {
-					__freecell[k].transform.SetAsLastSibling();
-					__hint = __freecell[k].Last.Highlight;
-					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + l * TABLEAU_OFFSET_OPEN / 2f);
-					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - l * TABLEAU_OFFSET_OPEN / 2f);
-					__hint.transform.localPosition = new Vector2(0f, -l * TABLEAU_OFFSET_OPEN / 2f);
+			int offset = 0;
+			for (int foundation = 0; foundation < __foundation.Length; foundation++) {
+				if ((__foundation[foundation].Last == null && __freecell[cell].Last.Face % 100 == 1) || (__foundation[foundation].Last != null && __freecell[cell].Last.Face % 100 == __foundation[foundation].Last.Face % 100 + 1 && __freecell[cell].Last.Face / 100 == __foundation[foundation].Last.Face / 100)) {
+					__freecell[cell].transform.SetAsLastSibling();
+					__hint = __freecell[cell].Last.Highlight;
+					__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + offset * TABLEAU_OFFSET_OPEN / 2f);
+					__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f - offset * TABLEAU_OFFSET_OPEN / 2f);
+					__hint.transform.localPosition = new Vector2(0f, -offset * TABLEAU_OFFSET_OPEN / 2f);
 					__hint.GetComponent<Image>().enabled = true;
-					Debug.Log("Foundation:" + n);
+					Debug.Log("Foundation:" + foundation);
 					return;
 				}
 			}
@@ -100,7 +100,7 @@ public partial class Game : MonoBehaviour
 				}
 				for (int to = 0; to < __tableau.Length; to++) {
 					if (to != from && (__tableau[to].Cards.Length > 0 || above < (1 + emptyCells) * emptyColumns) && ((__tableau[to].Last == null) || (__tableau[to].Last != null && __tableau[to].Last.Face % 100 == __tableau[from].Cards[index].Face % 100 + 1 && __tableau[to].Last.Face / 100 % 2 != __tableau[from].Cards[index].Face / 100 % 2))) {
-						if (!(index > 0) || __tableau[to].Last == null || __tableau[to].Last.Face % 100 != __tableau[from].Cards[index - 1].Face % 100 || __tableau[to].Last.Face / 100 % 2 != __tableau[from].Cards[index - 1].Face / 100 % 2) {
+						if (index <= 0 || __tableau[to].Last == null || __tableau[to].Last.Face % 100 != __tableau[from].Cards[index - 1].Face % 100 || __tableau[to].Last.Face / 100 % 2 != __tableau[from].Cards[index - 1].Face / 100 % 2) {
 							__tableau[from].transform.SetAsLastSibling();
 							__hint = __tableau[from].Cards[index].Highlight;
 							__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f + above * TABLEAU_OFFSET_OPEN / 2f);
@@ -117,7 +117,7 @@ public partial class Game : MonoBehaviour
 	}
 	
 	public void HideHint() {
-		if (!(__hint == null) && !(__hint.GetComponent<Image>() == null)) {
+		if (__hint != null && __hint.GetComponent<Image>() != null) {
 			__hint.GetComponent<Image>().enabled = false;
 			__hint.GetComponent<RectTransform>().offsetMax = new Vector2(53f, 77f);
 			__hint.GetComponent<RectTransform>().offsetMin = new Vector2(-53f, -77f);
@@ -150,7 +150,7 @@ public partial class Game : MonoBehaviour
 		_move = playInfo.move;
 		_number = playInfo.number;
 		_paused = true;
-		_started = ((playInfo.move > 0) ? true : false);
+		_started = playInfo.move > 0;
 		__score.text = "Score : " + _score.ToString("N0");
 		__move.text = "Move : " + _move;
 		__time.text = "Time : " + _tick / 10000000 / 60 + ":" + (_tick / 10000000 % 60).ToString("D2");
@@ -161,28 +161,28 @@ public partial class Game : MonoBehaviour
 		for (int i = 0; i < 4; i++) {
 			__freecell[i].Clear();
 		}
-		for (int j = 0; j < 4; j++) {
-			__foundation[j].Clear();
+		for (int i = 0; i < 4; i++) {
+			__foundation[i].Clear();
 		}
-		for (int k = 0; k < 8; k++) {
-			__tableau[k].Clear();
+		for (int i = 0; i < 8; i++) {
+			__tableau[i].Clear();
 		}
 		List<CardInfo> cellCards = new List<CardInfo>();
-		for (int l = 0; l < playInfo.status.Length; l++) {
-			if (playInfo.status[l].stack == -1) {
-				cellCards.Add(playInfo.status[l]);
+		for (int i = 0; i < playInfo.status.Length; i++) {
+			if (playInfo.status[i].stack == -1) {
+				cellCards.Add(playInfo.status[i]);
 			}
 		}
 		cellCards = cellCards.OrderBy((CardInfo x) => x.place).ToList();
 		List<CardInfo>[] foundationInfos = new List<CardInfo>[4];
-		for (int m = 0; m < 4; m++) {
-			foundationInfos[m] = new List<CardInfo>();
+		for (int foundation = 0; foundation < 4; foundation++) {
+			foundationInfos[foundation] = new List<CardInfo>();
 			for (int n = 0; n < playInfo.status.Length; n++) {
-				if (playInfo.status[n].stack == m) {
-					foundationInfos[m].Add(playInfo.status[n]);
+				if (playInfo.status[n].stack == foundation) {
+					foundationInfos[foundation].Add(playInfo.status[n]);
 				}
 			}
-			foundationInfos[m] = foundationInfos[m].OrderBy((CardInfo x) => x.place).ToList();
+			foundationInfos[foundation] = foundationInfos[foundation].OrderBy((CardInfo x) => x.place).ToList();
 		}
 		if (foundationInfos[0].Count == 13 && foundationInfos[1].Count == 13 && foundationInfos[2].Count == 13 && foundationInfos[3].Count == 13) {
 			ClearHistory();
@@ -259,7 +259,7 @@ public partial class Game : MonoBehaviour
 			_game.Clear();
 			List<int> source = new List<int>();
 			if (mode <= 0) {
-				if (SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) < 3 || ((float)SecurityPlayerPrefs.GetInt("TotalWinCount", 0) / (float)SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) < 0.05f && UnityEngine.Random.Range(0, 100) < 50)) {
+				if (SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) < 3 || ((float)SecurityPlayerPrefs.GetInt("TotalWinCount", 0) / SecurityPlayerPrefs.GetInt("TotalPlayCount", 0) < 0.05f && UnityEngine.Random.Range(0, 100) < 50)) {
 					_number = EASY_DEALS[UnityEngine.Random.Range(0, EASY_DEALS.Length)];
 				} else if (SecurityPlayerPrefs.GetInt("TotalWinCount", 0) < 100) {
 					_number = UnityEngine.Random.Range(0, 32000) + 1;
@@ -284,9 +284,9 @@ public partial class Game : MonoBehaviour
 					source[index] = source[remaining];
 				}
 			} else {
-				for (int k = 0; k < 4; k++) {
-					for (int l = 0; l < 13; l++) {
-						source.Add((k + 1) * 100 + l + 1);
+				for (int i = 0; i < 4; i++) {
+					for (int j = 0; j < 13; j++) {
+						source.Add((i + 1) * 100 + j + 1);
 					}
 				}
 				while (source.Count > 0) {
@@ -300,11 +300,11 @@ public partial class Game : MonoBehaviour
 			}
 		}
 		__cards = new List<Card>();
-		for (int m = 0; m < _game.Count; m++) {
-			GameObject gameObject = new GameObject();
-			gameObject.AddComponent<Card>().Init(m, _game[m], this, _theme_face);
-			gameObject.transform.SetParent(__deck.transform, false);
-			__cards.Add(gameObject.GetComponent<Card>());
+		for (int i = 0; i < _game.Count; i++) {
+			GameObject cardObject = new GameObject();
+			cardObject.AddComponent<Card>().Init(i, _game[i], this, _theme_face);
+			cardObject.transform.SetParent(__deck.transform, false);
+			__cards.Add(cardObject.GetComponent<Card>());
 		}
 		HideHint();
 		StartCoroutine(SetCards());
@@ -315,18 +315,18 @@ public partial class Game : MonoBehaviour
 		for (int i = 0; i < 4; i++) {
 			__freecell[i].Clear();
 		}
-		for (int j = 0; j < 4; j++) {
-			__foundation[j].Clear();
+		for (int i = 0; i < 4; i++) {
+			__foundation[i].Clear();
 		}
-		for (int k = 0; k < 8; k++) {
-			__tableau[k].Clear();
+		for (int i = 0; i < 8; i++) {
+			__tableau[i].Clear();
 		}
 		yield return null;
-		for (int l = 0; l < __cards.Count; l++) {
-			__tableau[l % 8].transform.SetAsLastSibling();
-			__tableau[l % 8].Add(__cards[l], false, false);
-			__cards[l].transform.SetParent(__tableau[l % 8].transform, true);
-			__cards[l].SimpleMove(0.1f, Vector3.down * (__tableau[l % 8].transform.childCount - 1) * TABLEAU_OFFSET_OPEN, true);
+		for (int i = 0; i < __cards.Count; i++) {
+			__tableau[i % 8].transform.SetAsLastSibling();
+			__tableau[i % 8].Add(__cards[i], false, false);
+			__cards[i].transform.SetParent(__tableau[i % 8].transform, true);
+			__cards[i].SimpleMove(0.1f, Vector3.down * (__tableau[i % 8].transform.childCount - 1) * TABLEAU_OFFSET_OPEN, true);
 			PlaySound(flipSound, 1f, 0f);
 			yield return new WaitForSeconds(0.07f);
 		}
@@ -414,13 +414,13 @@ public partial class Game : MonoBehaviour
 				}
 			}
 			if (final) {
-				for (int l = 0; l < 4; l++) {
-					for (int n = 0; n < 4; n++) {
-						Card last2 = __freecell[l].Last;
-						if (last2 != null && ((__foundation[n].Last == null && last2.Face % 100 == 1) || (__foundation[n].Last != null && __foundation[n].Last.Face % 100 + 1 == last2.Face % 100 && __foundation[n].Last.Face / 100 == last2.Face / 100))) {
-							last2.MoveTo(__foundation[n], __foundation[n].transform.localPosition);
+				for (int i = 0; i < 4; i++) {
+					for (int j = 0; j < 4; j++) {
+						Card last = __freecell[i].Last;
+						if (last != null && ((__foundation[j].Last == null && last.Face % 100 == 1) || (__foundation[j].Last != null && __foundation[j].Last.Face % 100 + 1 == last.Face % 100 && __foundation[j].Last.Face / 100 == last.Face / 100))) {
+							last.MoveTo(__foundation[j], __foundation[j].transform.localPosition);
 							moved = true;
-							yield return new WaitWhile(last2.Moving);
+							yield return new WaitWhile(last.Moving);
 							yield return new WaitForSeconds(0.1f);
 							__score.text = "Score : " + _score.ToString("N0");
 							break;
@@ -446,13 +446,13 @@ public partial class Game : MonoBehaviour
 				return;
 			}
 		}
-		for (int j = 0; j < 4; j++) {
-			if (__foundation[j].Cards.Length < 13) {
+		for (int i = 0; i < 4; i++) {
+			if (__foundation[i].Cards.Length < 13) {
 				return;
 			}
 		}
-		for (int k = 0; k < 8; k++) {
-			if (__tableau[k].Cards.Length > 0) {
+		for (int i = 0; i < 8; i++) {
+			if (__tableau[i].Cards.Length > 0) {
 				return;
 			}
 		}

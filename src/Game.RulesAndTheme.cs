@@ -243,7 +243,7 @@ public partial class Game : MonoBehaviour {
 		highlight.transform.localPosition = new Vector3 ((_theme_bg - 1 - 4.5f) * 105, 0);
 
 		for (int j = 0; j < THEME_BGS; j++) {
-			int x = j + 1;
+			int bg = j + 1;
 
 			GameObject thumb = new GameObject ();
 			thumb.AddComponent<Image>().sprite = Resources.Load("Images/Backgrounds/thumb_" + (j + 1).ToString ("D2"), typeof(Sprite)) as Sprite;
@@ -251,7 +251,7 @@ public partial class Game : MonoBehaviour {
 			thumb.AddComponent<Button>().image = thumb.GetComponent<Image>();
 			thumb.GetComponent<Button>().onClick.AddListener(() =>  {
 					PlaySound(buttonSound, 1f, 0f);
-					ChangeTheme (_theme_face, null, x, highlight);
+					ChangeTheme (_theme_face, null, bg, highlight);
 				}
 			);
 			thumb.transform.SetParent(content.transform, false);
