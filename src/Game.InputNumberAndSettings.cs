@@ -16,109 +16,109 @@ public partial class Game : MonoBehaviour
         bg.transform.SetParent(gameView.transform, false);
         bg.transform.localPosition = new Vector3(0, 0, 0);
 
-        GameObject rr = new GameObject();
-        rr.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_white");
-        rr.GetComponent<Image>().type = Image.Type.Sliced;
-        rr.AddComponent<Outline>();
-        rr.GetComponent<RectTransform>().offsetMax = new Vector2(280, 240);
-        rr.GetComponent<RectTransform>().offsetMin = new Vector2(-280, -240);
-        rr.transform.SetParent(bg.transform, false);
-        rr.transform.localPosition = Vector3.zero;
+        GameObject pop = new GameObject();
+        pop.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_white");
+        pop.GetComponent<Image>().type = Image.Type.Sliced;
+        pop.AddComponent<Outline>();
+        pop.GetComponent<RectTransform>().offsetMax = new Vector2(280, 240);
+        pop.GetComponent<RectTransform>().offsetMin = new Vector2(-280, -240);
+        pop.transform.SetParent(bg.transform, false);
+        pop.transform.localPosition = Vector3.zero;
 
 
-        GameObject rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
-        rt.GetComponent<Text>().text = "NUMBERED GAME";
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().fontSize = 40;
-        rt.GetComponent<Text>().color = Color.black;
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(280, 50);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-280, -50);
-        rt.transform.SetParent(rr.transform, false);
-        rt.transform.localPosition = new Vector3(0, rr.GetComponent<RectTransform>().rect.size.y / 2 - 60, 0);
+        GameObject text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
+        text.GetComponent<Text>().text = "NUMBERED GAME";
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().fontSize = 40;
+        text.GetComponent<Text>().color = Color.black;
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(280, 50);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-280, -50);
+        text.transform.SetParent(pop.transform, false);
+        text.transform.localPosition = new Vector3(0, pop.GetComponent<RectTransform>().rect.size.y / 2 - 60, 0);
 
-        rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
-        rt.GetComponent<Text>().text = "Please input the number of game to play:";
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().fontSize = 35;
-        rt.GetComponent<Text>().color = new Color(0, 0, 0, 0.75f);
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(250, 100);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-250, -100);
-        rt.transform.SetParent(rr.transform, false);
-        rt.transform.localPosition = new Vector3(0, 60, 0);
+        text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
+        text.GetComponent<Text>().text = "Please input the number of game to play:";
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().fontSize = 35;
+        text.GetComponent<Text>().color = new Color(0, 0, 0, 0.75f);
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(250, 100);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-250, -100);
+        text.transform.SetParent(pop.transform, false);
+        text.transform.localPosition = new Vector3(0, 60, 0);
 
-        rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(THIN_FONT);
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().fontSize = 30;
-        rt.GetComponent<Text>().color = new Color(0.5f, 0, 0);
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(150, 25);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-150, -25);
-        rt.transform.SetParent(rr.transform, false);
-        rt.transform.localPosition = new Vector3(0, -90, 0);
-        Text warning = rt.GetComponent<Text>();
-
-
-        GameObject t = new GameObject();
-        t.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/rounded_rect");
-        t.GetComponent<Image>().type = Image.Type.Sliced;
-        t.GetComponent<RectTransform>().offsetMax = new Vector2(160, 35);
-        t.GetComponent<RectTransform>().offsetMin = new Vector2(-160, -35);
-        t.transform.SetParent(rr.transform, false);
-        t.transform.localPosition = new Vector3(0, -30, 0);
+        text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(THIN_FONT);
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().fontSize = 30;
+        text.GetComponent<Text>().color = new Color(0.5f, 0, 0);
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(150, 25);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-150, -25);
+        text.transform.SetParent(pop.transform, false);
+        text.transform.localPosition = new Vector3(0, -90, 0);
+        Text warning = text.GetComponent<Text>();
 
 
-        t = new GameObject();
-        t.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/highlight_2");
-        t.GetComponent<Image>().color = new Color(24/255f, 155/255f, 183/255f);
-        t.GetComponent<Image>().type = Image.Type.Sliced;
-        t.GetComponent<RectTransform>().offsetMax = new Vector2(160, 35);
-        t.GetComponent<RectTransform>().offsetMin = new Vector2(-160, -35);
+        GameObject item = new GameObject();
+        item.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/rounded_rect");
+        item.GetComponent<Image>().type = Image.Type.Sliced;
+        item.GetComponent<RectTransform>().offsetMax = new Vector2(160, 35);
+        item.GetComponent<RectTransform>().offsetMin = new Vector2(-160, -35);
+        item.transform.SetParent(pop.transform, false);
+        item.transform.localPosition = new Vector3(0, -30, 0);
 
-        t.AddComponent<InputField>().image = t.GetComponent<Image>();
-        t.GetComponent<InputField>().contentType = InputField.ContentType.IntegerNumber;
-        t.GetComponent<InputField>().onValueChanged.AddListener((string number) => 
+
+        item = new GameObject();
+        item.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/highlight_2");
+        item.GetComponent<Image>().color = new Color(24/255f, 155/255f, 183/255f);
+        item.GetComponent<Image>().type = Image.Type.Sliced;
+        item.GetComponent<RectTransform>().offsetMax = new Vector2(160, 35);
+        item.GetComponent<RectTransform>().offsetMin = new Vector2(-160, -35);
+
+        item.AddComponent<InputField>().image = item.GetComponent<Image>();
+        item.GetComponent<InputField>().contentType = InputField.ContentType.IntegerNumber;
+        item.GetComponent<InputField>().onValueChanged.AddListener((string number) => 
         {
             warning.text = string.Empty;
         });
-        t.GetComponent<InputField>().characterLimit = 9;
-        t.transform.SetParent(rr.transform, false);
-        t.transform.localPosition = new Vector3(0, -30, 0);
+        item.GetComponent<InputField>().characterLimit = 9;
+        item.transform.SetParent(pop.transform, false);
+        item.transform.localPosition = new Vector3(0, -30, 0);
 
-        rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(THIN_FONT);
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().fontSize = 35;
-        rt.GetComponent<Text>().supportRichText = false;
-        rt.GetComponent<Text>().color = Color.black;
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(150, 25);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-150, -25);
-        rt.transform.SetParent(t.transform, false);
-        Text textcontent = rt.GetComponent<Text>();
-        t.GetComponent<InputField>().textComponent = textcontent;
-
-
-        rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(THIN_FONT);
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().fontSize = 30;
-        rt.GetComponent<Text>().text = "Number 1 ~ 1,000,000";
-        rt.GetComponent<Text>().color = new Color(0, 0, 0, 0.5f);
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(150, 25);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-150, -25);
-        rt.transform.SetParent(t.transform, false);
-        Text l = rt.GetComponent<Text>();
-        t.GetComponent<InputField>().placeholder = l;
+        text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(THIN_FONT);
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().fontSize = 35;
+        text.GetComponent<Text>().supportRichText = false;
+        text.GetComponent<Text>().color = Color.black;
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(150, 25);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-150, -25);
+        text.transform.SetParent(item.transform, false);
+        Text textcontent = text.GetComponent<Text>();
+        item.GetComponent<InputField>().textComponent = textcontent;
 
 
-        GameObject rs = new GameObject();
-        rs.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_blue");
-        rs.GetComponent<Image>().type = Image.Type.Sliced;
-        rs.GetComponent<RectTransform>().offsetMax = new Vector2(130, 45);
-        rs.GetComponent<RectTransform>().offsetMin = new Vector2(-130, -45);
-        rs.AddComponent<Button>().image = rs.GetComponent<Image>();
-        rs.GetComponent<Button>().onClick.AddListener(() =>
+        text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(THIN_FONT);
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().fontSize = 30;
+        text.GetComponent<Text>().text = "Number 1 ~ 1,000,000";
+        text.GetComponent<Text>().color = new Color(0, 0, 0, 0.5f);
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(150, 25);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-150, -25);
+        text.transform.SetParent(item.transform, false);
+        Text placeholder = text.GetComponent<Text>();
+        item.GetComponent<InputField>().placeholder = placeholder;
+
+
+        GameObject btn = new GameObject();
+        btn.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_blue");
+        btn.GetComponent<Image>().type = Image.Type.Sliced;
+        btn.GetComponent<RectTransform>().offsetMax = new Vector2(130, 45);
+        btn.GetComponent<RectTransform>().offsetMin = new Vector2(-130, -45);
+        btn.AddComponent<Button>().image = btn.GetComponent<Image>();
+        btn.GetComponent<Button>().onClick.AddListener(() =>
         {
             PlaySound(buttonSound, 1.0f, 0.0f);
             int number;
@@ -135,48 +135,48 @@ public partial class Game : MonoBehaviour
                 Destroy(bg);
             }
         });
-        rs.transform.localPosition = new Vector3(0, -rr.GetComponent<RectTransform>().rect.size.y / 2 + 70, 0);
-        rs.transform.SetParent(rr.transform, false);
+        btn.transform.localPosition = new Vector3(0, -pop.GetComponent<RectTransform>().rect.size.y / 2 + 70, 0);
+        btn.transform.SetParent(pop.transform, false);
 
-        rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
-        rt.GetComponent<Text>().text = "START";
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().color = Color.white;
-        rt.GetComponent<Text>().fontSize = 40;
-        rt.GetComponent<Text>().lineSpacing = 0.8f;
-        rt.AddComponent<Outline>();
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(125, 50);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-125, -50);
-        rt.transform.SetParent(rs.transform, false);
-        rt.transform.localPosition = new Vector3(0, 0, 0);
+        text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
+        text.GetComponent<Text>().text = "START";
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().color = Color.white;
+        text.GetComponent<Text>().fontSize = 40;
+        text.GetComponent<Text>().lineSpacing = 0.8f;
+        text.AddComponent<Outline>();
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(125, 50);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-125, -50);
+        text.transform.SetParent(btn.transform, false);
+        text.transform.localPosition = new Vector3(0, 0, 0);
 
 
-        t = new GameObject();
-        t.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_white");
-        t.GetComponent<Image>().type = Image.Type.Sliced;
-        t.GetComponent<RectTransform>().offsetMax = new Vector2(33, 33);
-        t.GetComponent<RectTransform>().offsetMin = new Vector2(-33, -33);
-        t.AddComponent<Button>().onClick.AddListener(() =>
+        item = new GameObject();
+        item.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_white");
+        item.GetComponent<Image>().type = Image.Type.Sliced;
+        item.GetComponent<RectTransform>().offsetMax = new Vector2(33, 33);
+        item.GetComponent<RectTransform>().offsetMin = new Vector2(-33, -33);
+        item.AddComponent<Button>().onClick.AddListener(() =>
         {
             PlaySound(buttonSound, 1.0f, 0.0f);
             Destroy(bg);
         });
-        t.GetComponent<Button>().image = t.GetComponent<Image>();
-        t.transform.SetParent(rr.transform, false);
-        t.transform.localPosition = new Vector3(rr.GetComponent<RectTransform>().rect.size.x / 2 - 50, rr.GetComponent<RectTransform>().rect.size.y / 2 - 50, 0);
+        item.GetComponent<Button>().image = item.GetComponent<Image>();
+        item.transform.SetParent(pop.transform, false);
+        item.transform.localPosition = new Vector3(pop.GetComponent<RectTransform>().rect.size.x / 2 - 50, pop.GetComponent<RectTransform>().rect.size.y / 2 - 50, 0);
 
-        rt = new GameObject();
-        rt.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
-        rt.GetComponent<Text>().text = "X";
-        rt.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        rt.GetComponent<Text>().color = new Color(0, 0, 0, 0.66f);
-        rt.GetComponent<Text>().fontSize = 50;
-        rt.GetComponent<RectTransform>().offsetMax = new Vector2(33, 33);
-        rt.GetComponent<RectTransform>().offsetMin = new Vector2(-33, -33);
-        rt.transform.SetParent(t.transform, false);
-        rt.transform.localPosition = new Vector3(0, 0, 0);
-        rt.transform.localScale = new Vector3(1, 0.9f, 1);
+        text = new GameObject();
+        text.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
+        text.GetComponent<Text>().text = "X";
+        text.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        text.GetComponent<Text>().color = new Color(0, 0, 0, 0.66f);
+        text.GetComponent<Text>().fontSize = 50;
+        text.GetComponent<RectTransform>().offsetMax = new Vector2(33, 33);
+        text.GetComponent<RectTransform>().offsetMin = new Vector2(-33, -33);
+        text.transform.SetParent(item.transform, false);
+        text.transform.localPosition = new Vector3(0, 0, 0);
+        text.transform.localScale = new Vector3(1, 0.9f, 1);
 
         //sounds
         PlaySound(popupSound, 0.35f);
@@ -215,17 +215,17 @@ public partial class Game : MonoBehaviour
         settings_board.GetComponent<RectTransform>().offsetMin = new Vector2(-350, -350);
         settings_board.transform.SetParent(view.transform, false);
 
-        GameObject extranothing = new GameObject();
-        extranothing.AddComponent<Text>().font = Resources.Load<Font>(TITLE_FONT);
-        extranothing.GetComponent<Text>().text = "❖ OPTIONS ❖";
-        extranothing.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-        extranothing.GetComponent<Text>().color = new Color(0, 0.1f, 0);
-        extranothing.GetComponent<Text>().fontSize = 60;
-        extranothing.AddComponent<Outline>().effectColor = new Color(0, 1, 0, 0.25f);
-        extranothing.GetComponent<RectTransform>().offsetMax = new Vector2(300, 50);
-        extranothing.GetComponent<RectTransform>().offsetMin = new Vector2(-300, -50);
-        extranothing.transform.SetParent(settings_board.transform, false);
-        extranothing.transform.localPosition = new Vector3(0, settings_board.GetComponent<RectTransform>().rect.size.y / 2 - 60, 0);
+        GameObject title = new GameObject();
+        title.AddComponent<Text>().font = Resources.Load<Font>(TITLE_FONT);
+        title.GetComponent<Text>().text = "❖ OPTIONS ❖";
+        title.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+        title.GetComponent<Text>().color = new Color(0, 0.1f, 0);
+        title.GetComponent<Text>().fontSize = 60;
+        title.AddComponent<Outline>().effectColor = new Color(0, 1, 0, 0.25f);
+        title.GetComponent<RectTransform>().offsetMax = new Vector2(300, 50);
+        title.GetComponent<RectTransform>().offsetMin = new Vector2(-300, -50);
+        title.transform.SetParent(settings_board.transform, false);
+        title.transform.localPosition = new Vector3(0, settings_board.GetComponent<RectTransform>().rect.size.y / 2 - 60, 0);
 
         bool[] settings = new bool[4] { isSound, isMusic, _left_handed, _auto_collect};
         string[] settings_title = new string[4] { "Sound", "Music", "Left Handed", "Auto Collect"};
@@ -331,11 +331,11 @@ public partial class Game : MonoBehaviour
             mark.transform.SetParent(list_.transform, false);
             mark.transform.localPosition = new Vector3(240, (lines - 1) / 2f * 100 - i * 100, 0);
 
-            GameObject magk = new GameObject();
-            magk.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_on");
-            magk.GetComponent<Image>().SetNativeSize();
-            magk.transform.SetParent(mark.transform, false);
-            mark.GetComponent<Toggle>().graphic = magk.GetComponent<Image>();
+            GameObject checkmark = new GameObject();
+            checkmark.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/bt_on");
+            checkmark.GetComponent<Image>().SetNativeSize();
+            checkmark.transform.SetParent(mark.transform, false);
+            mark.GetComponent<Toggle>().graphic = checkmark.GetComponent<Image>();
 
             mark.GetComponent<Toggle>().isOn = settings[i];
 
