@@ -106,10 +106,10 @@ public partial class Game : MonoBehaviour {
     oObject.transform.SetParent(content.transform, false);
     oObject.transform.localPosition = new Vector3(0, 500);
 
-    for (int z = 0; z < 10; z++) {
+    for (int i = 0; i < 10; i++) {
       GameObject pObject = new GameObject();
       pObject.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
-      pObject.GetComponent<Text>().text = (z + 1).ToString();
+      pObject.GetComponent<Text>().text = (i + 1).ToString();
       pObject.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
       pObject.GetComponent<Text>().color = new Color(1, 1, 0, 0.75f);
       pObject.GetComponent<Text>().fontSize = 37;
@@ -117,7 +117,7 @@ public partial class Game : MonoBehaviour {
       pObject.GetComponent<RectTransform>().offsetMax = new Vector2(40, 50);
       pObject.GetComponent<RectTransform>().offsetMin = new Vector2(-40, -50);
       pObject.transform.SetParent(content.transform, false);
-      pObject.transform.localPosition = new Vector3(-250, (4.5f - z) * 100, 0);
+      pObject.transform.localPosition = new Vector3(-250, (4.5f - i) * 100, 0);
 
       oObject = new GameObject();
       oObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/list_line");
@@ -126,10 +126,10 @@ public partial class Game : MonoBehaviour {
       oObject.GetComponent<RectTransform>().offsetMax = new Vector2(300, 1);
       oObject.GetComponent<RectTransform>().offsetMin = new Vector2(-300, -1);
       oObject.transform.SetParent(content.transform, false);
-      oObject.transform.localPosition = new Vector3(0, (4.5f - z) * 100 - 50);
+      oObject.transform.localPosition = new Vector3(0, (4.5f - i) * 100 - 50);
     }
 
-    int rNo = 0, clNo = 0;
+    int row = 0, latest = 0;
     // Entries
     foreach (var record in _records) {
       GameObject eObject = new GameObject();
@@ -142,7 +142,7 @@ public partial class Game : MonoBehaviour {
       eObject.GetComponent<RectTransform>().offsetMax = new Vector2(100, 40);
       eObject.GetComponent<RectTransform>().offsetMin = new Vector2(-100, -40);
       eObject.transform.SetParent(content.transform, false);
-      eObject.transform.localPosition = new Vector3(-200, (4.5f - rNo) * 100, 0);
+      eObject.transform.localPosition = new Vector3(-200, (4.5f - row) * 100, 0);
 
       eObject = new GameObject();
       eObject.AddComponent<Text>().font = Resources.Load<Font>(COMMON_FONT);
@@ -154,23 +154,23 @@ public partial class Game : MonoBehaviour {
       eObject.GetComponent<RectTransform>().offsetMax = new Vector2(280, 40);
       eObject.GetComponent<RectTransform>().offsetMin = new Vector2(-280, -40);
       eObject.transform.SetParent(content.transform, false);
-      eObject.transform.localPosition = new Vector3(0, (4.5f - rNo) * 100, 0);
+      eObject.transform.localPosition = new Vector3(0, (4.5f - row) * 100, 0);
 
-      if (record.Key > _records.ElementAt(clNo).Key) {
-        clNo = rNo;
+      if (record.Key > _records.ElementAt(latest).Key) {
+        latest = row;
       }
-      rNo++;
+      row++;
     }
 
-    if (rNo > 0) {
-      if (_records.ElementAt(clNo).Key > DateTime.Today) {
+    if (row > 0) {
+      if (_records.ElementAt(latest).Key > DateTime.Today) {
         oObject = new GameObject();
         oObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/highlight");
         oObject.GetComponent<Image>().type = Image.Type.Sliced;
         oObject.GetComponent<RectTransform>().offsetMax = new Vector2(310, 45);
         oObject.GetComponent<RectTransform>().offsetMin = new Vector2(-310, -45);
         oObject.transform.SetParent(content.transform, false);
-        oObject.transform.localPosition = new Vector3(0, (4.5f - clNo) * 100, 0);
+        oObject.transform.localPosition = new Vector3(0, (4.5f - latest) * 100, 0);
       }
     }
 
