@@ -79,7 +79,6 @@ public class Animating : MonoBehaviour
 		state_popup = 0;
 		state_scaleto = 0;
 		state_move = 0;
-		state_scaleto = 0;
 		state_fadeout = 0;
 		state_fadeto = 0;
 		state_fillto = 0;

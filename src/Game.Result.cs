@@ -192,8 +192,8 @@ public partial class Game : MonoBehaviour {
 		textTemplate.transform.SetParent(scorePanel.transform, false);
 		textTemplate.transform.localPosition = new Vector3(0, yPos, 0);
 		
-		bool pb = !winningStreakBest && _records.Count(p => p.Value > _score) < 3;
-		if (pb) {
+		bool newHighScore = !winningStreakBest && _records.Count(p => p.Value > _score) < 3;
+		if (newHighScore) {
 			option = new GameObject();
 			option.AddComponent<Image>().sprite = Resources.Load<Sprite>("Images/highlight_2");
 			option.GetComponent<Image>().type = Image.Type.Sliced;

@@ -75,10 +75,10 @@ public partial class Game : MonoBehaviour
 		titleBar.transform.SetParent (form.transform, false);
 		titleBar.transform.localPosition = new Vector3 (0, ypos);
 
-		int state = SecurityPlayerPrefs.GetInt ("TotalWinCount", 0);
+		int won = SecurityPlayerPrefs.GetInt ("TotalWinCount", 0);
 		GameObject state_val = new GameObject ();
 		state_val.AddComponent<Text> ().font = Resources.Load<Font> (COMMON_FONT);
-		state_val.GetComponent<Text> ().text = state.ToString ("N0");
+		state_val.GetComponent<Text> ().text = won.ToString ("N0");
 		state_val.GetComponent<Text> ().alignment = TextAnchor.MiddleRight;
 		state_val.GetComponent<Text> ().color = Color.white;
 		state_val.GetComponent<Text> ().fontSize = 40;
@@ -220,10 +220,10 @@ public partial class Game : MonoBehaviour
 		titleBar.transform.SetParent (form.transform, false);
 		titleBar.transform.localPosition = new Vector3 (0, ypos);
 
-		int streak2 = SecurityPlayerPrefs.GetInt ("LongestWinningStreak", 0);
+		int longestStreak = SecurityPlayerPrefs.GetInt ("LongestWinningStreak", 0);
 		state_val = new GameObject ();
 		state_val.AddComponent<Text> ().font = Resources.Load<Font> (COMMON_FONT);
-		state_val.GetComponent<Text> ().text = streak2.ToString ("N0");
+		state_val.GetComponent<Text> ().text = longestStreak.ToString ("N0");
 		state_val.GetComponent<Text> ().alignment = TextAnchor.MiddleRight;
 		state_val.GetComponent<Text> ().color = Color.white;
 		state_val.GetComponent<Text> ().fontSize = 40;
@@ -328,10 +328,10 @@ public partial class Game : MonoBehaviour
 		titleBar.transform.SetParent (form.transform, false);
 		titleBar.transform.localPosition = new Vector3 (0, ypos);
 
-		int scr = SecurityPlayerPrefs.GetInt ("BestScore", 0);
+		int score = SecurityPlayerPrefs.GetInt ("BestScore", 0);
 		state_val = new GameObject ();
 		state_val.AddComponent<Text> ().font = Resources.Load<Font> (COMMON_FONT);
-		state_val.GetComponent<Text> ().text = scr.ToString ("N0");
+		state_val.GetComponent<Text> ().text = score.ToString ("N0");
 		state_val.GetComponent<Text> ().alignment = TextAnchor.MiddleRight;
 		state_val.GetComponent<Text> ().color = Color.white;
 		state_val.GetComponent<Text> ().fontSize = 40;
