@@ -340,6 +340,12 @@ public class Card : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDragHand
 			_highlight.GetComponent<RectTransform>().offsetMin = new Vector2(-53.0f, -77.0f - _stacked.Length*_game.OFFSET_OPEN/2);
 			_highlight.transform.localPosition = new Vector2(0, -_stacked.Length*_game.OFFSET_OPEN/2);
 		}
+		else
+		{
+			_highlight.GetComponent<RectTransform>().offsetMax = new Vector2(53.0f, 77.0f);
+			_highlight.GetComponent<RectTransform>().offsetMin = new Vector2(-53.0f, -77.0f);
+			_highlight.transform.localPosition = new Vector2(0, 0);
+		}
 		_highlight.GetComponent<Image>().enabled = true;
 		transform.parent.SetAsLastSibling();
 		_game.Paused = false;

@@ -68,6 +68,15 @@ public class JobTests
 		Assert.Equal("7C KH AH 4D JH TC", player.Pile("t7"));
 		Assert.Equal("5H 3H 3C 7S 7D", player.Pile("t8"));
 		Assert.Equal(2, player.Number("Move"));
+
+		// A card dragged with a run on it, then alone, is lit at its own size.
+		player.Do("drag JH t1");
+		player.Do("click TC");
+		player.Do("drag JH t1");
+		Assert.Equal("7C KH AH 4D JH", player.Pile("t7"));
+		RectTransform highlight = Play.Field<Stack[]>("__tableau")[6].Last.Highlight.GetComponent<RectTransform>();
+		Assert.Equal(new Vector2(53f, 77f), highlight.offsetMax);
+		Assert.Equal(Vector3.zero, highlight.localPosition);
 	}
 
 	[Fact]
