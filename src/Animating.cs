@@ -48,7 +48,10 @@ public class Animating : MonoBehaviour
 	private float period_poploop = 0.0f, //팝업루프효과 주기
 	period_shakeloop = 0.0f, //ShakeEffect 주기
 	period_tintloop = 0.0f, //색변화 주기
-	angle_timer = 0.0f; //각도변경 타이머
+	angle_timer = 0.0f, //각도변경 타이머
+	rotate_timer = 0.0f; //회전 타이머
+
+	Coroutine poploop_routine, shakeloop_routine; //루프 코루틴
 
 	Image image; //Image 컴포넌트
 	Text text; //Text 컴포넌트
@@ -120,7 +123,9 @@ public class Animating : MonoBehaviour
 		minScale = Mathf.Min (nScale, bScale);
 		maxSpeed = ((maxScale - minScale + maxScale - minScale) / 0.5f);
 
-		StartCoroutine (Wait (delay, "poploop", 1));
+		if (poploop_routine != null)
+			StopCoroutine (poploop_routine);
+		poploop_routine = StartCoroutine (Wait (delay, "poploop", 1));
 		return this;
 	}
 
@@ -132,7 +137,9 @@ public class Animating : MonoBehaviour
 		leftAngle = Mathf.Min (lAngle, baseAngle);
 		rightAngle = Mathf.Max (rAngle, baseAngle);
 
-		StartCoroutine (Wait (delay, "shakeloop", 1));
+		if (shakeloop_routine != null)
+			StopCoroutine (shakeloop_routine);
+		shakeloop_routine = StartCoroutine (Wait (delay, "shakeloop", 1));
 		return this;
 	}
 
@@ -310,7 +317,7 @@ public class Animating : MonoBehaviour
 		case "poploop":
 			state_poploop = value;
 			state_popup = 0;
-			StartCoroutine (WaitNext (period_poploop, type, value));
+			poploop_routine = StartCoroutine (WaitNext (period_poploop, type, value));
 			break;
 		case "popup":
 			state_popup = value;
@@ -338,7 +345,7 @@ public class Animating : MonoBehaviour
 		case "shakeloop":
 			state_shakeloop = value;
 			angle_timer = 0.0f;
-			StartCoroutine (WaitNext (period_shakeloop, type, value));
+			shakeloop_routine = StartCoroutine (WaitNext (period_shakeloop, type, value));
 			break;
 		case "tintloop":
 			state_tintloop = value;
@@ -347,7 +354,7 @@ public class Animating : MonoBehaviour
 			state_rotateby = value;
 			baseDegree = gameObject.transform.localRotation.eulerAngles.z;
 			targetDegree += baseDegree;
-			angle_timer = 0.0f;
+			rotate_timer = 0.0f;
 			break;
 		}
 	}
@@ -366,7 +373,11 @@ public class Animating : MonoBehaviour
 			break;
 		}
 
-		StartCoroutine (WaitNext (period, type, value));
+		Coroutine next = StartCoroutine (WaitNext (period, type, value));
+		if (type == "poploop")
+			poploop_routine = next;
+		else
+			shakeloop_routine = next;
 	}
 
 	void Update () //Update loop
@@ -652,12 +663,12 @@ public class Animating : MonoBehaviour
 
 		if (state_rotateby > 0) //일정시간에 따른 각도변경 시
 		{
-			angle_timer += Time.deltaTime;
-			gameObject.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, Mathf.Lerp(baseDegree, targetDegree, angle_timer / rotateDuration));
-			if(angle_timer >= rotateDuration)
+			rotate_timer += Time.deltaTime;
+			gameObject.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, Mathf.Lerp(baseDegree, targetDegree, rotate_timer / rotateDuration));
+			if(rotate_timer >= rotateDuration)
 			{
 				state_rotateby = -1;
-				angle_timer = 0.0f;
+				rotate_timer = 0.0f;
 			}
 		}
 

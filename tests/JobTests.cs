@@ -429,6 +429,17 @@ public class JobTests
 		Assert.Equal(new Vector3(100f, -50f, 0f), moving.transform.localPosition);
 		Assert.Equal(90f, moving.transform.localRotation.eulerAngles.z, 3);
 		Assert.Equal(0f, fading.GetComponent<Image>().color.a);
+
+		// A loop started again keeps one period, and a rotation beside a shake keeps its own time.
+		GameObject again = new GameObject();
+		Animating twice = again.AddComponent<Animating>().PopLoop(1f);
+		GameObject both = new GameObject();
+		both.AddComponent<Animating>().RotateBy(1f, 90f).ShakeLoop(10f);
+		player.Do("wait 0.5");
+		twice.PopLoop(1f);
+		player.Do("wait 0.75");
+		Assert.Equal(Vector3.one, again.transform.localScale);
+		Assert.Equal(90f, both.transform.localRotation.eulerAngles.z, 3);
 	}
 
 	[Fact]

@@ -158,6 +158,11 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			Scene.coroutines.Remove(routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			Scene.coroutines.RemoveAll(coroutine => coroutine.owner == this);
