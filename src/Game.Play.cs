@@ -474,7 +474,7 @@ public partial class Game : MonoBehaviour
 		Sprite[] pollens = Resources.LoadAll<Sprite>("Images/effect_pollen");
 		for (var i = 0; i < 50; i++) {
 			var img = new GameObject();
-			img.AddComponent<Image>().sprite = pollens[UnityEngine.Random.Range(0, pollens.Length - 1)];
+			img.AddComponent<Image>().sprite = pollens[UnityEngine.Random.Range(0, pollens.Length)];
 			img.GetComponent<Image>().SetNativeSize();
 			img.GetComponent<Image>().color = Color.yellow;
 			img.transform.localScale = Vector3.one * 2f;
