@@ -510,10 +510,11 @@ public partial class Game : MonoBehaviour {
         if (!Social.localUser.authenticated) {
             Social.localUser.Authenticate ((bool success) => {
                 Debug.Log ("HandleAuthenticated: " + success);
+                Social.ShowLeaderboardUI ();
             });
+        } else {
+            Social.ShowLeaderboardUI ();
         }
-        
-        Social.ShowLeaderboardUI ();
     }
 
     private void OnAchievement ()
@@ -525,17 +526,18 @@ public partial class Game : MonoBehaviour {
         if (!Social.localUser.authenticated) {
             Social.localUser.Authenticate ((bool success) => {
                 Debug.Log ("HandleAuthenticated: " + success);
+                Social.ShowAchievementsUI ();
             });
+        } else {
+            Social.ShowAchievementsUI ();
         }
-        
-        Social.ShowAchievementsUI ();
     }
 
     private void OnReview ()
     {
         PlaySound (buttonSound);
 
-        Application.OpenURL (REVIEW_URL_ANDROID);
+        Application.OpenURL (Application.platform == RuntimePlatform.IPhonePlayer ? REVIEW_URL_IOS : REVIEW_URL_ANDROID);
 
         SecurityPlayerPrefs.SetString ("isReview" + PROJECT_VERSION, true.ToString ());
     }
